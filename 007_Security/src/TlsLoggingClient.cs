@@ -1,0 +1,179 @@
+using System;
+using System.Threading;
+using System.Text;
+using System.Security.Cryptography.X509Certificates;
+using System.Security.Cryptography;
+using Org.BouncyCastle.Asn1.X509;
+using Org.BouncyCastle.Crypto;
+using System.Collections.Generic;
+using Org.BouncyCastle.Crypto.Tls;
+using Org.BouncyCastle.OpenSsl;
+using Org.BouncyCastle.X509;
+using Org.BouncyCastle.Utilities;
+using ValreTix.Security;
+
+internal class TlsLoggingClient : DefaultTlsClient
+{
+    private readonly TlsClientBouncyCastle m_client;
+    private string m_hostName;
+    private bool ignoreCertDistinguishingname;
+    private bool IgnoreCertDates;
+
+    internal TlsLoggingClient(TlsClientBouncyCastle clientBouncyCastle, string hostName)
+    {
+        this.m_client = clientBouncyCastle;
+        this.m_hostName = hostName;
+    }
+    public override TlsAuthentication GetAuthentication()
+    {
+        // Server certificate checks are handed to TlsServerBouncyCastle, which gets the same
+        // client settings and the live handshake context.
+        return new TlsServerBouncyCastle(m_client, context);
+    }
+
+    internal TlsClientContext GetClientContext()
+    {
+        return context;
+    }
+
+    public override CipherSuite[] GetCipherSuites()
+    {
+        Logger.Log("Offered Cipher Suites:");
+        // Suites are offered in the order they are configured, and each one is logged as it is
+        // copied. With an empty list, the array offered is empty.
+        var suites = new CipherSuite[m_client.TlsCipherSuite.Count];
+        for (int i = 0; i < suites.Length; i++)
+        {
+            suites[i] = (CipherSuite)m_client.TlsCipherSuite[i];
+            Logger.Log(suites[i].ToString());
+        }
+
+        return suites;
+    }
+
+    public override void NotifySelectedCipherSuite(CipherSuite selectedCipherSuite)
+    {
+        Logger.Log("Selected Cipher Suite=" + selectedCipherSuite.ToString());
+        // The base client keeps the chosen suite for the later handshake steps, so this call has
+        // to stay after the logging.
+        base.NotifySelectedCipherSuite(selectedCipherSuite);
+    }
+
+    public bool GetEnabled() { return ignoreCertDistinguishingname; }
+    public void SetEnabled(bool value) { ignoreCertDistinguishingname = value; }
+    public bool GetVerified() { return IgnoreCertDates; }
+    public void SetVerified(bool value) { IgnoreCertDates = value; }
+}
+
+internal static class CertificateDescriber
+{
+    public static string DescribeCertificate(X509CertificateStructure cert)
+    {
+        StringBuilder sb = new StringBuilder();
+
+        sb.AppendLine("Certificate:");
+        sb.AppendLine("  Subject: " + cert.Subject);
+        sb.AppendLine("  Issuer : " + cert.Issuer);
+        sb.AppendLine("  Valid : " + cert.StartDate + " to " + cert.EndDate);
+        return sb.ToString();
+    }
+
+    public static string DescribeChain(Certificate certificate)
+    { 
+        StringBuilder sb = new StringBuilder();
+       
+        // Writes one Certificate block per entry, in the order the chain holds them.
+        foreach (var cert in certificate.GetCerts())
+        {
+            sb.Append(DescribeCertificate(cert)); 
+        }
+        return sb.ToString();
+    }
+
+    internal class StoredPasswordFinder : IPasswordFinder
+    {
+        private readonly char[] password;
+
+        public StoredPasswordFinder(char[] password)
+        {
+            // Keeps a private copy, so clearing the caller's array later does not change the
+            // stored password.
+            this.password = (char[])password.Clone();
+        }
+
+        public char[] GetPassword()
+        {
+            // Hands out a fresh copy each time, so a consumer that wipes the result does not wipe
+            // the stored password.
+            return (char[])password.Clone();
+        }
+    }
+}
+
+internal static class Logger
+{
+    private static LogHandler logEvent;
+
+    /// <summary>
+    /// Adds without a lock. If another thread swapped logEvent between the read and the
+    /// CompareExchange, the loop combines again with the newer list.
+    /// </summary>
+    public static void AddHandler(LogHandler handler)
+    {
+        LogHandler current = logEvent;
+        LogHandler previous;
+        do
+        {
+            previous = current;
+            LogHandler combined = (LogHandler)Delegate.Combine(previous, handler);
+            current = Interlocked.CompareExchange(ref logEvent, combined, previous);
+        }
+        while (current != previous);
+    }
+
+    public static void RemoveHandler(LogHandler handler)
+    {
+        LogHandler current = logEvent;
+        LogHandler previous;
+        do
+        {
+            previous = current;
+            // Removing a handler that was never added leaves the list unchanged, so the swap still
+            // succeeds.
+            LogHandler remaining = (LogHandler)Delegate.Remove(previous, handler);
+            current = Interlocked.CompareExchange(ref logEvent, remaining, previous);
+        }
+        while (current != previous);
+    }
+
+    internal static void Log(string msg)
+    {
+        // Every message sent through Log carries severity 65536.
+        RaiseLogEvent(65536, msg);
+    }
+
+    internal static void RaiseLogEvent(int logTraceSeverity, string line)
+    {
+        // With no subscribers, the message is dropped and no LogEventArgs is allocated.
+        if (logEvent != null)
+        {
+            var logArgs = new LogEventArgs();
+            logArgs.SetLevel(logTraceSeverity);
+            logArgs.SetMessage(line);
+            logEvent(logArgs);
+        }
+    }
+
+    public delegate void LogHandler(LogEventArgs e);
+
+    public class LogEventArgs
+    {
+        private int severity;
+        private string logData;
+
+        public int GetLevel() { return severity; }
+        public void SetLevel(int value) { severity = value; }
+        public string GetMessage() { return logData; }
+        public void SetMessage(string value) { logData = value; }
+    }
+}
