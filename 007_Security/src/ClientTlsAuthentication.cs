@@ -50,7 +50,7 @@ internal class ClientTlsAuthentication : TlsAuthentication
         IList intermediateCerts = new ArrayList();
 
         // Include intermediate certificates to the list
-        X509CertificateStructure[] chain = serverCertificate.GetCerts();
+        X509CertificateStructure[] chain = serverCertificate.GetCertificateList();
         for (int i = 0; i < chain.Length; ++i)
         {
             X509CertificateStructure structure = chain[i];
@@ -73,7 +73,7 @@ internal class ClientTlsAuthentication : TlsAuthentication
         // Validate certification path
         validator.Validate(certPath, parameters);
 
-        ArrayList subjectDN = new X509Certificate(serverCertificate.GetCerts()[0]).SubjectDN.GetValues(X509Name.CN);
+        IList subjectDN = new X509Certificate(serverCertificate.GetCertificateList()[0]).SubjectDN.GetValueList(X509Name.CN);
 
         if (subjectDN.Count == 0)
             throw new TlsFatalAlert(AlertDescription.unrecognized_name);

@@ -26,34 +26,34 @@ internal class TlsLoggingClient : DefaultTlsClient
     }
     public override TlsAuthentication GetAuthentication()
     {
-        // Server certificate checks are handed to TlsServerBouncyCastle, which gets the same
+        // Server certificate checks are handed to ClientTlsAuthentication, which gets the same
         // client settings and the live handshake context.
-        return new TlsServerBouncyCastle(m_client, context);
+        return new ClientTlsAuthentication(m_client, mContext);
     }
 
     internal TlsClientContext GetClientContext()
     {
-        return context;
+        return mContext;
     }
 
-    public override CipherSuite[] GetCipherSuites()
+    public override int[] GetCipherSuites()
     {
         Logger.Log("Offered Cipher Suites:");
         // Suites are offered in the order they are configured, and each one is logged as it is
         // copied. With an empty list, the array offered is empty.
-        var suites = new CipherSuite[m_client.TlsCipherSuite.Count];
+        var suites = new int[m_client.TlsCipherSuite.Count];
         for (int i = 0; i < suites.Length; i++)
         {
-            suites[i] = (CipherSuite)m_client.TlsCipherSuite[i];
-            Logger.Log(suites[i].ToString());
+            suites[i] = (int)m_client.TlsCipherSuite[i];
+            Logger.Log(m_client.TlsCipherSuite[i].ToString());
         }
 
         return suites;
     }
 
-    public override void NotifySelectedCipherSuite(CipherSuite selectedCipherSuite)
+    public override void NotifySelectedCipherSuite(int selectedCipherSuite)
     {
-        Logger.Log("Selected Cipher Suite=" + selectedCipherSuite.ToString());
+        Logger.Log("Selected Cipher Suite=" + (ValreTix.Security.TlsCipher)selectedCipherSuite);
         // The base client keeps the chosen suite for the later handshake steps, so this call has
         // to stay after the logging.
         base.NotifySelectedCipherSuite(selectedCipherSuite);
@@ -83,7 +83,7 @@ internal static class CertificateDescriber
         StringBuilder sb = new StringBuilder();
        
         // Writes one Certificate block per entry, in the order the chain holds them.
-        foreach (var cert in certificate.GetCerts())
+        foreach (var cert in certificate.GetCertificateList())
         {
             sb.Append(DescribeCertificate(cert)); 
         }

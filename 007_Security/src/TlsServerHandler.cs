@@ -19,19 +19,22 @@ internal class TlsServerHandler : DefaultTlsServer, TlsAuthentication
     
     #region DefaultTlsServer Members
 
-    public override TlsAuthentication GetAuthentication()
+    public override TlsCredentials GetCredentials()
     {
-        return this;
+        // RSA key exchange encrypts to the key; the DHE suites sign with it.
+        if (TlsUtilities.GetKeyExchangeAlgorithm(mSelectedCipherSuite) == KeyExchangeAlgorithm.RSA)
+            return new DefaultTlsEncryptionCredentials(mContext, server.ClientCertificate, server.ClientPrivateKey);
+        return GetClientCredentials(null);
     }
     
-    public override CipherSuite SelectCipherSuite(CipherSuite[] CipherSuites)
+    public override int GetSelectedCipherSuite()
     {
-        return CipherSuites[0];
+        return mSelectedCipherSuite = mOfferedCipherSuites[0];
     }
     
-    public override CompressionMethod SelectCompressionMethod(CompressionMethod[] CompressionMethods)
+    public override byte GetSelectedCompressionMethod()
     {
-        return CompressionMethod.NULL;
+        return CompressionMethod.cls_null;
     }
     
 	#endregion
@@ -45,7 +48,7 @@ internal class TlsServerHandler : DefaultTlsServer, TlsAuthentication
     
     public TlsCredentials GetClientCredentials(CertificateRequest certificateRequest)
     {
-        return new DefaultTlsSignerCredentials(context, server.ClientCertificate,server.ClientPrivateKey);
+        return new DefaultTlsSignerCredentials(mContext, server.ClientCertificate,server.ClientPrivateKey);
     }
 
 	#endregion

@@ -55,7 +55,7 @@ namespace ValreTix.Security
         {
             TlsLoggingClient tlsClient = new TlsLoggingClient(this, Address);
 
-            TlsProtocolHandler tlsHandler = new TlsProtocolHandler(OuterStream);
+            TlsClientProtocol tlsHandler = new TlsClientProtocol(OuterStream, new Org.BouncyCastle.Security.SecureRandom());
             tlsHandler.Connect(tlsClient);
             return tlsHandler.Stream;
         }

@@ -14,11 +14,11 @@ namespace ValreTix.Security
 
         public Stream Connect(Stream OuterStream)
         {
-            TlsProtocolHandler TlsProtocolHandler;
+            TlsServerProtocol TlsProtocolHandler;
             TlsServerHandler TlsServer;
-            TlsProtocolHandler = new TlsProtocolHandler(OuterStream);
+            TlsProtocolHandler = new TlsServerProtocol(OuterStream, new Org.BouncyCastle.Security.SecureRandom());
             TlsServer = new TlsServerHandler(this);
-            TlsProtocolHandler.Connect(TlsServer);
+            TlsProtocolHandler.Accept(TlsServer);
             return TlsProtocolHandler.Stream;
         }
 

@@ -1,0 +1,6 @@
+using ValreTix.Security.EventArguments;
+
+namespace ValreTix.Security.Delegates
+{
+    public delegate void OnConnectDelegate(OnConnectArgs args);
+}

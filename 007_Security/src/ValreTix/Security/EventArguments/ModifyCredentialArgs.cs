@@ -1,0 +1,8 @@
+using System;
+
+namespace ValreTix.Security.EventArguments
+{
+    public class ModifyCredentialArgs : EventArgs
+    {
+    }
+}
