@@ -16,9 +16,11 @@ using Xunit;
 namespace Security.Tests
 {
 	/// <summary>Certificates from the example's make-certs.sh (openssl): one set, and a second whose root signed nothing here.</summary>
-	public class Certificates
+	public class Certificates : IDisposable
 	{
 		public readonly string Folder = Make(), OtherFolder = Make();
+
+		public void Dispose() { Directory.Delete(Folder, true); Directory.Delete(OtherFolder, true); }
 
 		public byte[] this[string name] { get { return File.ReadAllBytes(Path.Combine(Folder, name)); } }
 
