@@ -3,7 +3,6 @@ using ValdaRix.Dicom.Objects.J2K.Codec;
 using DicomObjects;
 using DicomObjects.DicomCodecs;
 using DicomObjects.Enums;
-using DicomObjects.DicomUIDs;
 
 namespace ValdaRix.Dicom.Objects.J2K.Factory
 {
