@@ -2,6 +2,7 @@
 # Builds the whole solution and runs every xunit test assembly under Mono.
 set -euo pipefail
 cd "$(dirname "$0")/.."
+bash stubs/SampleDisc/make-disc.sh tests/disc
 dotnet build ValdaRix.sln -nologo -v q -clp:ErrorsOnly
 export MONO_IOMAP=all
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
