@@ -2,7 +2,8 @@
 // This file covers DicomDataSet (attributes by tag, group/element or position, Add/Remove, the
 // patient/study/series shortcuts, the file meta header as Command, the DICOMDIR record tree as
 // Children, presentation-state matching, reading plain or encrypted Part 10 files and writing
-// them) and DicomDataSetCollection. Written from the callers; not the vendor's code.
+// them) and DicomDataSetCollection (reading a DICOMDIR, sending to a DICOM node).
+// Written from the callers; not the vendor's code.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -234,6 +235,12 @@ namespace DicomObjects
             dir.ReadEncrypted(path, password);
             Add(dir);
             return dir;
+        }
+
+        /// <summary>Sends every data set to a DICOM node (C-STORE over one association).</summary>
+        public void Send(string host, int port, string callingAE, string calledAE)
+        {
+            StoreScu.Send(this, host, port, callingAE, calledAE);
         }
     }
 

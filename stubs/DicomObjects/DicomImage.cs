@@ -71,6 +71,9 @@ namespace DicomObjects
                 cachedFrame = -1;
                 cachedValues = null;
             }
+            width = level = null;
+            voiLUT = null;
+            frame = 1;
         }
 
         // ---- pixel decoding ----
@@ -85,8 +88,15 @@ namespace DicomObjects
             DicomAttribute a = dataSet[tag];
             if (!a.ExistsWithValue) return defaultValue;
             object v = a.Value;
-            if (v is Array) v = ((Array)v).GetValue(0);
-            return Convert.ToInt32(v, CultureInfo.InvariantCulture);
+            if (v is Array && !(v is byte[])) v = ((Array)v).GetValue(0);
+            try
+            {
+                return Convert.ToInt32(v, CultureInfo.InvariantCulture);
+            }
+            catch (Exception e) when (e is InvalidCastException || e is FormatException || e is OverflowException)
+            {
+                return defaultValue;
+            }
         }
 
         internal double DoubleOf(DicomDataSet ds, int tag, int index, double defaultValue)

@@ -87,11 +87,13 @@ namespace DicomObjects
     }
 
     /// <summary>VR and value multiplicity of the tags the stand-in must know: those the callers read,
-    /// the DICOMDIR, image pixel, VOI LUT and presentation state modules, and the file meta group.
+    /// the DICOMDIR, image pixel, VOI LUT, overlay and presentation state modules, the file meta
+    /// group and the C-STORE command fields.
     /// "M" marks a tag whose standard multiplicity is not exactly 1: its Value is always an array.</summary>
     internal static class VRTable
     {
         const string Table =
+            "00000002 UI|00000100 US|00000110 US|00000120 US|00000700 US|00000800 US|00000900 US|00001000 UI|" +
             "00020000 UL|00020001 OB|00020002 UI|00020003 UI|00020010 UI|00020012 UI|00020013 SH|00020016 AE|" +
             "00041130 CS|00041141 CS M|00041142 CS|00041200 UL|00041202 UL|00041212 US|00041220 SQ|00041400 UL|" +
             "00041410 US|00041420 UL|00041430 CS|00041500 CS M|00041510 UI|00041511 UI|00041512 UI|0004151A UI M|" +
@@ -115,6 +117,7 @@ namespace DicomObjects
             "00700023 CS|00700024 CS|00700041 CS|00700042 US|00700052 SL M|00700053 SL M|0070005A SQ|00700060 SQ|" +
             "00700062 IS|00700066 US|00700068 LO|00700080 CS|00700081 LO|00700082 DA|00700083 TM|00700084 PN|" +
             "00700100 CS|00700101 DS M|00700102 IS M|00700103 FL|" +
+            "60000010 US|60000011 US|60000040 CS|60000050 SS M|60000100 US|60000102 US|60003000 OW|" +
             "7FE00010 OW";
 
         static readonly Dictionary<int, string> vrs = new Dictionary<int, string>();
@@ -132,10 +135,18 @@ namespace DicomObjects
             }
         }
 
+        /// <summary>Overlay groups 6000-601E share the entries of group 6000.</summary>
+        static int Base(int tag)
+        {
+            int group = (tag >> 16) & 0xFFFF;
+            return group >= 0x6000 && group <= 0x601E && group % 2 == 0 ? (0x6000 << 16) | (tag & 0xFFFF) : tag;
+        }
+
         /// <summary>VR of a tag for implicit VR reading and Add without a VR; "UN" when unknown.</summary>
         public static string VR(int tag)
         {
             string vr;
+            tag = Base(tag);
             if (vrs.TryGetValue(tag, out vr))
                 return vr;
             int group = (tag >> 16) & 0xFFFF, element = tag & 0xFFFF;
@@ -148,12 +159,12 @@ namespace DicomObjects
 
         public static bool IsKnown(int tag)
         {
-            return vrs.ContainsKey(tag);
+            return vrs.ContainsKey(Base(tag));
         }
 
         public static bool IsMulti(int tag)
         {
-            return multi.Contains(tag);
+            return multi.Contains(Base(tag));
         }
     }
 }

@@ -216,6 +216,14 @@ namespace DicomObjects
             return file.ToArray();
         }
 
+        /// <summary>The data set's elements (without the meta group) as they go over the network.</summary>
+        internal static byte[] EncodeDataSet(DicomDataSet ds, bool explicitVR)
+        {
+            var body = new MemoryStream();
+            WriteElements(new BinaryWriter(body), ds, explicitVR);
+            return body.ToArray();
+        }
+
         static void WriteElements(BinaryWriter w, DicomDataSet ds, bool explicitVR)
         {
             foreach (DicomAttribute a in ds)
