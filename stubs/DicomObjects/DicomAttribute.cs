@@ -186,6 +186,7 @@ namespace DicomObjects
             if (v is byte[]) return string.Format("({0} bytes)", ((byte[])v).Length);
             if (v is byte[][]) return string.Format("({0} fragments)", ((byte[][])v).Length);
             if (IsText(vr)) return string.Join("\\", Strings(TextEncoding.GetString(data).TrimEnd('\0', ' ')));
+            if (vr == "AT") return Join(v, x => string.Format("({0:X4},{1:X4})", ((int)x >> 16) & 0xFFFF, (int)x & 0xFFFF));
             return Join(v, x => Convert.ToString(x, CultureInfo.InvariantCulture));
         }
 

@@ -373,10 +373,11 @@ namespace DicomObjects
                 if (data is byte[]) { byte[] b = (byte[])data; table = new ushort[b.Length / 2]; Buffer.BlockCopy(b, 0, table, 0, table.Length * 2); }
                 if (table != null && table.Length > 0)
                 {
+                    // The LUT's output is windowed over the range its data actually spans.
                     int first = desc[1] > 32767 && IntOf(0x00280103, 0) == 1 ? desc[1] - 65536 : desc[1];
-                    int bits = desc[2] > 0 ? desc[2] : 16;
-                    double range = Math.Pow(2, bits);
-                    double c = range / 2 + LevelShift, w = Math.Max(1, range * WidthMultiplier);
+                    int low = int.MaxValue, high = int.MinValue;
+                    foreach (ushort t in table) { low = Math.Min(low, t); high = Math.Max(high, t); }
+                    double c = (low + high) / 2.0 + LevelShift, w = Math.Max(1, (high - low) * WidthMultiplier);
                     return v =>
                     {
                         int i = (int)Math.Max(0, Math.Min(table.Length - 1, Math.Round(v) - first));
@@ -384,10 +385,18 @@ namespace DicomObjects
                     };
                 }
             }
-            float ww = Width, wc = Level;
-            if (Uses(PresentationStateFeatures.Voi | PresentationStateFeatures.SoftcopyVoiceLutApplied))
-                Gsps.Window(presentationState, this, out ww, out wc);
+            float ww, wc;
+            EffectiveWindow(out ww, out wc);
             return v => Window(v, wc, Math.Max(1, ww));
+        }
+
+        /// <summary>The window in force: the presentation state's while it controls the VOI, else Width and Level.</summary>
+        internal void EffectiveWindow(out float width, out float center)
+        {
+            width = Width;
+            center = Level;
+            if (Uses(PresentationStateFeatures.Voi | PresentationStateFeatures.SoftcopyVoiceLutApplied))
+                Gsps.Window(presentationState, this, out width, out center);
         }
 
         static double Window(double v, double c, double w)
@@ -410,7 +419,7 @@ namespace DicomObjects
                 {
                     using (Graphics g = Graphics.FromImage(page))
                     {
-                        g.Clear(Color.White);
+                        g.Clear(Color.Black);
                         Painter.DrawImage(g, this, new Rectangle(Point.Empty, page.Size), matrix);
                         if (labels)
                             Painter.DrawImageLabels(g, this, new Rectangle(Point.Empty, page.Size), matrix);

@@ -109,6 +109,7 @@ namespace DicomObjects.Utility
                         l.LabelType = LabelType.Text;
                         l.Text = t[0x00700006].ToString();
                         l.AutoSize = true;
+                        l.FontIndex = 3;
                         if (t[0x00700010].Exists)
                         {
                             l.ScaleMode = Mode(t[0x00700003].ToString());

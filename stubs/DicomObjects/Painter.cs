@@ -243,10 +243,12 @@ namespace DicomObjects.Rendering
                     }
                     return match.Value;
                 }
+                float width, center;
+                image.EffectiveWindow(out width, out center);
                 switch (name)
                 {
-                    case "Width": return Number(image.Width, format);
-                    case "Level": return Number(image.Level, format);
+                    case "Width": return Number(width, format);
+                    case "Level": return Number(center, format);
                     case "WidthMultiplier": return Number(image.WidthMultiplier, format);
                     case "LevelShift": return Number(image.LevelShift, format);
                     case "Frame": return Number(image.Frame, format);
