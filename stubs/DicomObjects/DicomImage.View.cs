@@ -351,6 +351,29 @@ namespace DicomObjects
             return bmp;
         }
 
+        Bitmap shown;
+        string shownKey;
+
+        /// <summary>Bitmap() for painting, made again only when what it depends on has changed.</summary>
+        internal Bitmap DisplayBitmap()
+        {
+            float w, c;
+            EffectiveWindow(out w, out c);
+            int overlays = 0;
+            for (int i = 0; i < OverlayVisible.Length; i++) if (OverlayVisible[i]) overlays |= 1 << i;
+            string key = string.Join("|", frame, w, c, VoiLUT, WidthMultiplier, LevelShift, overlays, Uses(PresentationStateFeatures.Voi | PresentationStateFeatures.SoftcopyVoiceLutApplied));
+            lock (this)
+                if (shown != null && key == shownKey)
+                    return shown;
+            Bitmap made = Bitmap();
+            lock (this)
+            {
+                shown = made;
+                shownKey = key;
+            }
+            return made;
+        }
+
         static int Byte(double v, double max)
         {
             return (int)Math.Max(0, Math.Min(255, Math.Round(v * 255 / max)));

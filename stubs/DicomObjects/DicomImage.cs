@@ -70,6 +70,7 @@ namespace DicomObjects
             {
                 cachedFrame = -1;
                 cachedValues = null;
+                shown = null;
             }
             width = level = null;
             voiLUT = null;

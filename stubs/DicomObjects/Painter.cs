@@ -28,26 +28,24 @@ namespace DicomObjects.Rendering
 
         public static void DrawImage(Graphics g, DicomImage image, Rectangle cell, Matrix m)
         {
-            using (Bitmap bmp = image.Bitmap())
+            Bitmap bmp = image.DisplayBitmap();
+            GraphicsState state = g.Save();
+            g.SetClip(cell);
+            g.Transform = ToCell(m, cell);
+            bool magnified = DicomGlobal.Zoom(m) >= 1;
+            switch (magnified ? image.MagnificationMode : image.MinificationMode)
             {
-                GraphicsState state = g.Save();
-                g.SetClip(cell);
-                g.Transform = ToCell(m, cell);
-                bool magnified = DicomGlobal.Zoom(m) >= 1;
-                switch (magnified ? image.MagnificationMode : image.MinificationMode)
-                {
-                    case FilterMode.PixReplication: g.InterpolationMode = InterpolationMode.NearestNeighbor; break;
-                    case FilterMode.Cubic:
-                    case FilterMode.CubicSpline:
-                    case FilterMode.BSpline: g.InterpolationMode = InterpolationMode.HighQualityBicubic; break;
-                    case FilterMode.Average:
-                    case FilterMode.MovingAvg: g.InterpolationMode = InterpolationMode.HighQualityBilinear; break;
-                    default: g.InterpolationMode = InterpolationMode.Bilinear; break;
-                }
-                g.PixelOffsetMode = PixelOffsetMode.Half;
-                g.DrawImage(bmp, new Rectangle(0, 0, bmp.Width, bmp.Height));
-                g.Restore(state);
+                case FilterMode.PixReplication: g.InterpolationMode = InterpolationMode.NearestNeighbor; break;
+                case FilterMode.Cubic:
+                case FilterMode.CubicSpline:
+                case FilterMode.BSpline: g.InterpolationMode = InterpolationMode.HighQualityBicubic; break;
+                case FilterMode.Average:
+                case FilterMode.MovingAvg: g.InterpolationMode = InterpolationMode.HighQualityBilinear; break;
+                default: g.InterpolationMode = InterpolationMode.Bilinear; break;
             }
+            g.PixelOffsetMode = PixelOffsetMode.Half;
+            g.DrawImage(bmp, new Rectangle(0, 0, bmp.Width, bmp.Height));
+            g.Restore(state);
         }
 
         public static void DrawImageLabels(Graphics g, DicomImage image, Rectangle cell, Matrix m)
