@@ -23,15 +23,13 @@ namespace DicomObjects
 {
     public class DrawExceptionEventArgs : EventArgs
     {
-        public DrawExceptionEventArgs(Exception exception, int index)
+        public DrawExceptionEventArgs(Exception exception)
         {
             Exception = exception;
-            Index = index;
         }
 
-        /// <summary>What went wrong, and the index of the image being drawn.</summary>
+        /// <summary>What went wrong while an image was drawn.</summary>
         public Exception Exception { get; private set; }
-        public int Index { get; private set; }
     }
 
     public class DicomViewer : Control
@@ -141,7 +139,7 @@ namespace DicomObjects
                 catch (Exception ex)
                 {
                     DicomGlobal.Log(1, string.Format("Drawing image {0}: {1}", i, ex));
-                    DrawException?.Invoke(this, new DrawExceptionEventArgs(ex, i));
+                    DrawException?.Invoke(this, new DrawExceptionEventArgs(ex));
                 }
                 if (image.BorderPen != null)
                     g.DrawRectangle(image.BorderPen, cell.X, cell.Y, cell.Width - 1, cell.Height - 1);
@@ -162,10 +160,6 @@ namespace DicomObjects
     {
         readonly DicomViewer viewer;
 
-        public DicomImageCollection()
-        {
-        }
-
         internal DicomImageCollection(DicomViewer viewer)
         {
             this.viewer = viewer;
@@ -174,13 +168,13 @@ namespace DicomObjects
         protected override void InsertItem(int index, DicomImage item)
         {
             base.InsertItem(index, item);
-            if (viewer != null) item.Viewer = viewer;
+            item.Viewer = viewer;
         }
 
         protected override void SetItem(int index, DicomImage item)
         {
             base.SetItem(index, item);
-            if (viewer != null) item.Viewer = viewer;
+            item.Viewer = viewer;
         }
     }
 }
