@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using DicomObjects;
 using DicomObjects.Enums;
-using ValdaRix.Viewer.Database;
 using DevComponents.DotNetBar;
 using System.Drawing;
-using ValdaRix.Utilities;
 using System.IO;
 
 

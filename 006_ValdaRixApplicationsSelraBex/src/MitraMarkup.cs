@@ -10,7 +10,6 @@ namespace ValdaRix.Applications.SelraBex
    using System.IO;
    using DicomObjects;
    using ValdaRix.Common.Logger;
-   using ValdaRix.Viewer.Database;
 
    /// <summary>
    /// Mitra Objects are stored in a private group of the image data set.

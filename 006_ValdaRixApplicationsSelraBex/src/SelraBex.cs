@@ -5,27 +5,17 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 using Microsoft.Win32;
-using ValdaRix.Dicom.Objects.JP2K;
+using ValdaRix.Dicom.Objects.J2K;
 using DevComponents.DotNetBar;
 using System.ServiceProcess;
 using System.IO;
 using System.Threading;
-using DevComponents.AdvTree;
 using DevComponents.DotNetBar.Rendering;
 using System.Drawing.Imaging;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.AccessControl;
 using System.Security.Principal;
-using ProgressEx;
-using ValdaRix.Utilities.Formatter;
 using ValdaRix.Common.Logger;
-using ValdaRix.UserControls.Recombine;
-using ValdaRix.Viewer.Database;
-using ValdaRix.UserControls.ImageManipulation;
-using ValdaRix.Viewer.UserControls;
-using ValdaRix.UserControls.ViewPanel;
-using ValdaRix.UserControls.ThumbList;
-using ValdaRix.UserControls.Utilities;
 using DicomObjects;
 using System.Collections;
 using DevComponents.DotNetBar.Controls;
@@ -56,7 +46,6 @@ namespace ValdaRix.Applications.SelraBex
         private delegate void ShowExportOptionsCallback(bool bShow);
         private delegate void ShowHideStatusBarCallback(bool bShow);
         private delegate void ShowOtherStatusCallback(string Caption, string strTxt);
-        private delegate void StartAllCallBack();
 
     }
     //-----------------------------------------------------------------------------------------------------------------------

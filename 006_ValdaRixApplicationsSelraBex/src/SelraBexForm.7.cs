@@ -23,7 +23,7 @@ namespace ValdaRix.Applications.SelraBex
 			// When the image has element (0028,3004) with a value and a VOI LUT is selected,
 			// contrast is changed through LevelShift and WidthMultiplier; otherwise Level and
 			// Width are changed directly from the mouse movement.
-			RALNEZODicomImage MyImg = (RALNEZODicomImage)dicomViewer1.Images[_currindex];
+			DCSDicomImage MyImg = (DCSDicomImage)dicomViewer1.Images[_currindex];
 			SeriesUnlockPresentationStateFeaturesUsed(MyImg.SeriesTag, PresentationStateFeatures.Voi);
             if (MyImg[0x28, 0x3004].ExistsWithValue && dicomViewer1.Images[_currindex].VoiLUT > 0)
 			{
@@ -362,7 +362,7 @@ namespace ValdaRix.Applications.SelraBex
 			L.Pen = P;
 			L.ShowTextBox = true;
 			L.ScaleMode = selectedLabels[0].ScaleMode;
-			L.FontIndex = GetFontIndex((RALNEZODicomImage)Image);
+			L.FontIndex = GetFontIndex((DCSDicomImage)Image);
 
 			L.TextBrush = new SolidBrush(Color.Black);
 			L.Brush = Brushes.WhiteSmoke;
@@ -448,7 +448,7 @@ namespace ValdaRix.Applications.SelraBex
 						{
 							hasVOILut = true;
 						}
-						SeriesNode node = ((RALNEZODicomImage)dicomViewer1.Images[_currindex]).SeriesTag;
+						SeriesNode node = ((DCSDicomImage)dicomViewer1.Images[_currindex]).SeriesTag;
 						// The images of a series are taken as consecutive, starting at SeriesPos.
 						// Every image except the current one receives the current settings.
 						for (int i = 0; i < node.ImageCount; i++)
@@ -539,7 +539,7 @@ namespace ValdaRix.Applications.SelraBex
 								{
 									hasVOILut = true;
 								}
-								SeriesNode node = ((RALNEZODicomImage)dicomViewer1.Images[_currindex]).SeriesTag;
+								SeriesNode node = ((DCSDicomImage)dicomViewer1.Images[_currindex]).SeriesTag;
 								for (int i = 0; i < node.ImageCount; i++)
 								{
 									if (i + node.SeriesPos != _currindex)
@@ -575,7 +575,7 @@ namespace ValdaRix.Applications.SelraBex
 										Point LabelLocation = new Point((int)_currentLinelabel.Left, (int)_currentLinelabel.Top);
 
 
-										RALNEZODicomImage Image = (RALNEZODicomImage)dicomViewer1.Images[dicomViewer1.ImageIndex(LabelLocation)];
+										DCSDicomImage Image = (DCSDicomImage)dicomViewer1.Images[dicomViewer1.ImageIndex(LabelLocation)];
 										_currentLinelabel.SelectPen = new Pen(ColorTable[this._currentMeasurementColor], 1);
 										// The label is moved from the viewer overlay to the image
 										// and rescaled to image pixels. This keeps it attached to
@@ -765,7 +765,7 @@ namespace ValdaRix.Applications.SelraBex
 							else if (_mousefunction == MouseMode.PROBE)
 							{
 								// remvove the probe lables from the images immediately.
-								RALNEZODicomImage MyImg = (RALNEZODicomImage)dicomViewer1.Images[dicomViewer1.ImageIndex(MouseCoordinate)];
+								DCSDicomImage MyImg = (DCSDicomImage)dicomViewer1.Images[dicomViewer1.ImageIndex(MouseCoordinate)];
 								// Probe labels are removed only from the image under the pointer
 								// at release time.
 								foreach (DicomLabel dl in this._currentProbAnnotationlabelTable)
