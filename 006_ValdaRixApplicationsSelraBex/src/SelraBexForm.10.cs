@@ -8,7 +8,6 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 
-using ValdaRix.Viewer.Database;
 
 using DevComponents.DotNetBar;
 
@@ -17,7 +16,6 @@ using DicomObjects.Enums;
 
 using ValdaRix.Common.Logger;
 using ValdaRix.Dicom.Dictionary;
-using ValdaRix.Viewer.UserControls;
 
 namespace ValdaRix.Applications.SelraBex
 {

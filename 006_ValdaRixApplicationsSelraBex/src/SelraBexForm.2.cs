@@ -7,20 +7,16 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Rendering;
 using System.Collections.Generic;
-using ValdaRix.DicomDir.DirEdit;
-using ValdaRix.DicomDir.DirScan;
 using Wintellect.PowerCollections;
 using DicomObjects;
 using DicomObjects.Enums;
 using System.Net.Mime;
-using ValdaRix.Viewer.Database;
 using System.Xml;
 using System.Threading;
 using ValdaRix.Common.Logger;
 using ValdaRix.Common.AppPaths;
 using Microsoft.Win32;
 using System.Threading;
-using ValdaRix.Messaging.DicomServer;
 
 
 

@@ -15,9 +15,7 @@ using DevComponents.DotNetBar;
 
 using Wintellect.PowerCollections;
 
-using ValdaRix.Viewer.UserControls;
 
-using ValdaRix.Viewer.Database;
 
 using ValdaRix.Dicom.Dictionary;
 using System.Linq;
@@ -802,9 +800,8 @@ namespace ValdaRix.Applications.SelraBex
             int count = 0;
             // The table is rebuilt on every call. The return value is the number of entries added.
             img.WindowLevelTable.Clear();
-            // Values are read from the image only for monochrome images that have both tags set,
-            // and only multi-valued pairs are added. A single-valued pair adds nothing and returns
-            // 0. When either tag is absent or the image is not monochrome, one entry from the
+            // Values are read from the image only for monochrome images that have both tags set.
+            // When either tag is absent or the image is not monochrome, one entry from the
             // current Width and Level is used instead.
             if (img[0x0028, 0x1050].ExistsWithValue && img[0x0028, 0x1051].ExistsWithValue && img[0x0028, 0x0004].ToString().Contains("MONOCHROME"))
             {
@@ -825,6 +822,11 @@ namespace ValdaRix.Applications.SelraBex
                     //doing this here to set the image to the first WL value
                     img.Level = img.WindowLevelTable[0].Level;
                     img.Width = img.WindowLevelTable[0].Width;
+                }
+                else
+                {
+                    img.WindowLevelTable.Add(new WindowLevel(Convert.ToSingle(img[0x0028, 0x1051].ToString()), Convert.ToSingle(img[0x0028, 0x1050].ToString())));
+                    count++;
                 }
             }
             else

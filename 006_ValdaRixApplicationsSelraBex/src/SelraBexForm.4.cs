@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
 using ValdaRix.Dicom.Dictionary;
-using ValdaRix.Utilities;
-using ValdaRix.Viewer.Database;
 using DevComponents.DotNetBar;
 using DicomObjects;
 using DicomObjects.Enums;

@@ -1,6 +1,4 @@
 using ValdaRix.Common.Logger;
-using ValdaRix.Viewer.Database;
-using ValdaRix.Viewer.UserControls;
 using DevComponents.DotNetBar;
 using DicomObjects;
 using System;

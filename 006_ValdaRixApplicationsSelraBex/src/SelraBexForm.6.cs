@@ -10,28 +10,9 @@ using DicomObjects;
 using DicomObjects.Enums;
 using DevComponents.DotNetBar;
 
-using ProgressEx;
 
-using ValdaRix.Common.Utils.ThreadSafeControl;
 using ValdaRix.Config;
 using ValdaRix.Dicom.Dictionary;
-using ValdaRix.Dicom.Factory;
-using ValdaRix.Messaging.MSMQ.Client;
-using ValdaRix.Messaging.Communicator;
-using ValdaRix.Messaging.Communicator.MessageDefinition;
-using ValdaRix.Reports;
-using ValdaRix.Utilities.Threads.TPL;
-using ValdaRix.Utilities.NativeImageManipulator;
-using ValdaRix.Utilities.Resources.Icons;
-using ValdaRix.Utilities.Formatter.DICOM;
-using ValdaRix.Viewer.Database;
-using ValdaRix.Viewer.Reporting;
-using ValdaRix.Viewer.RadCalc;
-using ValdaRix.Viewer.UserControls.WizardControls;
-using ValdaRix.Viewer.UserControls.PreviewControls;
-using ValdaRix.Viewer.UserControls.RadCalcControls;
-using ValdaRix.Viewer.UserControls.ReportControls;
-using ValdaRix.Viewer.UserControls.MessageManager;
 using ValdaRix.Dicom.Objects.J2K.Factory;
 
 using PowerCollections;

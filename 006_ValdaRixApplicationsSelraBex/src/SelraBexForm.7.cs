@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using DicomObjects;
 using DicomObjects.Enums;
-using ValdaRix.Viewer.Database;
 using System.Collections.Generic;
 
 namespace ValdaRix.Applications.SelraBex

@@ -12,8 +12,6 @@ using DicomObjects;
 using DicomObjects.Enums;
 using System.Globalization;
 using DevComponents.DotNetBar;
-using ValdaRix.Viewer.Database;
-using ValdaRix.Viewer.UserControls;
 using ValdaRix.Dicom.Dictionary;
 using ValdaRix.Common.Logger;
 

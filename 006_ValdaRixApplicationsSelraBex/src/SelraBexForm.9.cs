@@ -3,16 +3,11 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
-using ValdaRix.Applications.SelraBex.UserControls;
-using ValdaRix.Viewer.UserControls;
-using ProgressEx;
 using DicomObjects;
 using DicomObjects.Enums;
 using DotNetBarControls = DevComponents.DotNetBar;
 using ValdaRix.Applications.SelraBex.Properties;
 using ValdaRix.Config;
-using ValdaRix.Printing;
-using ValdaRix.Viewer.Database;
 
 namespace ValdaRix.Applications.SelraBex
 {

@@ -12,7 +12,6 @@ using System.Net.Sockets;
 using Microsoft.VisualBasic.FileIO;
 
 using ValdaRix.Common.Logger;
-using ValdaRix.Common.WindowsRegistry;
 
 using DevComponents.DotNetBar;
 using DevComponents.Editors;
@@ -24,17 +23,9 @@ using DicomObjects.Rendering;
 using DicomObjects.Enums;
 using DicomObjects.Utility;
 
-using ValdaRix.Viewer.Database;
-using ValdaRix.Viewer.UserControls;
-using ValdaRix.Utilities.Formatter;
 using ValdaRix.Config;
 
-using ValdaRix.Messaging.DicomServer;
 
-using ProgressEx.Messaging;
-using ProgressEx.Messaging.MessagingDataContract;
-using ProgressEx.Messaging.AdapterApp.Dcs;
-using ProgressEx.Messaging.Observer;
 
 using ValdaRix.Dicom.Dictionary;
 
@@ -168,7 +159,7 @@ namespace ValdaRix.Applications.SelraBex
 
         private DicomLabel _currentLinelabel;
         private DicomLabel _currentProbeAnnotationlabel;
-        private List<DicomLabel> _currentProbAnnotationlabelTable;
+        private List<DicomLabel> _currentProbAnnotationlabelTable = new List<DicomLabel>();
         private bool _currentlineLabelInUse = false;
         private Cursor _saveCursor;
         #endregion
