@@ -453,7 +453,7 @@ namespace ValdaRix.Applications.SelraBex
                 // The trailing separator stops a sibling folder that shares a prefix, such as
                 // D:\A2 when the root is D:\A, from passing the prefix test.
                 string root = Path.GetFullPath(string.IsNullOrEmpty(StartingDirectory) ? "." : StartingDirectory);
-                if (!root.EndsWith("\\"))
+                if (!root.EndsWith("\\") && !root.EndsWith("/"))
                 {
                     root += "\\";
                 }
