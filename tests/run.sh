@@ -8,7 +8,9 @@ export MONO_IOMAP=all
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 status=0
-xvfb-run -a mono "$runner" tests/*/bin/Debug/net48/*.Tests.dll -parallel none -xml tests/results.xml || status=$?
+# The viewer looks for dicomdir beside the entry program, so the runner starts from the disc.
+cp "$(dirname "$runner")"/* tests/disc/
+xvfb-run -a mono tests/disc/xunit.console.exe tests/*/bin/Debug/net48/*.Tests.dll -parallel none -xml tests/results.xml || status=$?
 python3 - <<'PY'
 import xml.etree.ElementTree as ET
 r = ET.parse('tests/results.xml').getroot()
