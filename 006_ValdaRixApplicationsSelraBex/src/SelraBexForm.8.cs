@@ -307,7 +307,8 @@ namespace ValdaRix.Applications.SelraBex
             System.Drawing.Printing.PrintPageEventArgs e)
         {
             DCSDicomImage im = (DCSDicomImage)dicomViewer1.Images[_printindex];
-            Graphics g = printDocument1.PrinterSettings.CreateMeasurementGraphics(((PrintDocument)sender).DefaultPageSettings);
+            // The page's own graphics (Mono's PrinterSettings has no CreateMeasurementGraphics).
+            Graphics g = e.Graphics;
             int width = e.MarginBounds.Width;
             int height = e.MarginBounds.Height;
             Rectangle clientR = new System.Drawing.Rectangle((Int32)g.VisibleClipBounds.X,
