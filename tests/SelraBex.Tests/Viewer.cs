@@ -12,7 +12,8 @@ namespace SelraBex.Tests
 	/// Opens the sample disc's study in a SelraBexForm the way SelraBexForm_Load does once the copy
 	/// check is behind it: the form's own Load runs with the study's CReadDicomDir already in place
 	/// (read on the non-validating path, so the check block is skipped, not passed), then the
-	/// steps Load takes after the check: GetImageListEx, LoadGSPS, LoadImages, ResetAllMouseButtons.
+	/// steps Load takes after the check: GetImageListEx, LoadGSPS, the loader's run flag reset, LoadImages,
+	/// ResetAllMouseButtons.
 	/// The tests run from tests/disc, where tests/run.sh puts the runner beside the disc's dicomdir.
 	/// </summary>
 	static class Viewer
@@ -34,6 +35,7 @@ namespace SelraBex.Tests
 			dir.GetImageListEx(studyUid, Screen(form).Images, form.GSPSTable);
 			if (form.GSPSTable.Count > 0)
 				Call(form, "LoadGSPS");
+			Set(form, "_canRun", 0); // as Load does, so the background loader reads the rest
 			Call(form, "LoadImages");
 			Call(form, "ResetAllMouseButtons");
 			Pump(form);
