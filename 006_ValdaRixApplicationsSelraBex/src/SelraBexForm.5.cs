@@ -170,7 +170,7 @@ namespace ValdaRix.Applications.SelraBex
                                 if (_mousefunction == MouseMode.LINE || _mousefunction == MouseMode.ANGLES)
                                     _currentLinelabel.LabelType = LabelType.Line;
                                 else if (_mousefunction == MouseMode.ELLIPSE)
-                                    _currentLinelabel.LabelType = LabelType.Rectangle;
+                                    _currentLinelabel.LabelType = LabelType.Ellipse;
                                 _currentLinelabel.ScaleMode = ScaleMode.ImageCoords;
                                 _currentLinelabel.Left = _currpoint.X;
                                 _currentLinelabel.Top = _currpoint.Y;

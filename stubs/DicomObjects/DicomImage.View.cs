@@ -150,9 +150,13 @@ namespace DicomObjects
             if (!level.HasValue) level = c;
         }
 
+        /// <summary>The window and VOI LUT come from the presentation state until any of these is taken back.</summary>
+        const PresentationStateFeatures WindowFeatures = PresentationStateFeatures.Voi | PresentationStateFeatures.SoftcopyVoiceLutApplied | PresentationStateFeatures.ModalityLUTSequence;
+
+        /// <summary>True while the presentation state still holds every one of these features.</summary>
         bool Uses(PresentationStateFeatures f)
         {
-            return presentationState != null && (PresentationStateFeaturesUsed & f) != 0;
+            return presentationState != null && (PresentationStateFeaturesUsed & f) == f;
         }
 
         /// <summary>Repaints the image in its viewer.</summary>
@@ -169,11 +173,12 @@ namespace DicomObjects
         {
             if (Uses(PresentationStateFeatures.Rotation | PresentationStateFeatures.RotationAlt))
                 return Gsps.Rotation(presentationState);
+            // RotateState counts its quarter turns anticlockwise: the viewer's right turn is ROTATE_270.
             switch (RotateState)
             {
-                case RotateState.ROTATE_90: return 90;
+                case RotateState.ROTATE_90: return 270;
                 case RotateState.ROTATE_180: return 180;
-                case RotateState.ROTATE_270: return 270;
+                case RotateState.ROTATE_270: return 90;
                 default: return 0;
             }
         }
@@ -222,7 +227,8 @@ namespace DicomObjects
             bool psArea = Uses(PresentationStateFeatures.Zoom | PresentationStateFeatures.Scroll) && Gsps.DisplayedArea(presentationState, this, out region, out scale);
             bool fit = psArea ? scale <= 0
                 : mode == StretchModes.SizeToFit || mode == StretchModes.DCSApplyMEROIAndFitWindowWidthToMT
-                  || mode == StretchModes.USE_PRESENTATION_STATE_SHAPE || mode == StretchModes.DotNetSingleBit;
+                  || (mode == StretchModes.USE_PRESENTATION_STATE_SHAPE && Uses(PresentationStateFeatures.Zoom | PresentationStateFeatures.Scroll))
+                  || mode == StretchModes.DotNetSingleBit;
             if (!psArea)
             {
                 region = new RectangleF(0, 0, Columns, Rows);
@@ -270,15 +276,15 @@ namespace DicomObjects
             {
                 switch (Gsps.Rotation(presentationState))
                 {
-                    case 90: RotateState = RotateState.ROTATE_90; break;
+                    case 90: RotateState = RotateState.ROTATE_270; break;
                     case 180: RotateState = RotateState.ROTATE_180; break;
-                    case 270: RotateState = RotateState.ROTATE_270; break;
+                    case 270: RotateState = RotateState.ROTATE_90; break;
                     default: RotateState = RotateState.ROTATE_0; break;
                 }
             }
             if ((features & PresentationStateFeatures.Flip) != 0)
                 FlipState = Gsps.Flip(presentationState) ? FlipState.Horizontally : FlipState.None;
-            if ((features & (PresentationStateFeatures.Voi | PresentationStateFeatures.SoftcopyVoiceLutApplied)) != 0)
+            if ((features & WindowFeatures) != 0 && Uses(WindowFeatures))
             {
                 float w, c;
                 if (Gsps.Window(presentationState, this, out w, out c))
@@ -361,7 +367,7 @@ namespace DicomObjects
             EffectiveWindow(out w, out c);
             int overlays = 0;
             for (int i = 0; i < OverlayVisible.Length; i++) if (OverlayVisible[i]) overlays |= 1 << i;
-            string key = string.Join("|", frame, w, c, VoiLUT, WidthMultiplier, LevelShift, overlays, Uses(PresentationStateFeatures.Voi | PresentationStateFeatures.SoftcopyVoiceLutApplied));
+            string key = string.Join("|", frame, w, c, VoiLUT, WidthMultiplier, LevelShift, overlays, Uses(WindowFeatures));
             lock (this)
                 if (shown != null && key == shownKey)
                     return shown;
@@ -384,7 +390,7 @@ namespace DicomObjects
         Func<double, double> GreyMap()
         {
             DicomDataSetCollection luts = dataSet[Keyword.VOILUTSequence].Value as DicomDataSetCollection;
-            if (!Uses(PresentationStateFeatures.Voi | PresentationStateFeatures.SoftcopyVoiceLutApplied) && VoiLUT > 0 && luts != null && VoiLUT <= luts.Count)
+            if (!Uses(WindowFeatures) && VoiLUT > 0 && luts != null && VoiLUT <= luts.Count)
             {
                 DicomDataSet lut = luts[VoiLUT - 1];
                 object d = lut[0x00283002].Value;
@@ -418,7 +424,7 @@ namespace DicomObjects
         {
             width = Width;
             center = Level;
-            if (Uses(PresentationStateFeatures.Voi | PresentationStateFeatures.SoftcopyVoiceLutApplied))
+            if (Uses(WindowFeatures))
                 Gsps.Window(presentationState, this, out width, out center);
         }
 

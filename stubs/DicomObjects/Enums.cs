@@ -23,23 +23,26 @@ namespace DicomObjects.Enums
         DCSApplyMEROIAndFitWindowWidthToMT
     }
 
+    /// <summary>Quarter turns counted anticlockwise; None, ROTATE_0 and Exact (as stored, no turn) are one
+    /// state, as the callers switch on it.</summary>
     public enum RotateState
     {
         None,
-        ROTATE_0,
+        ROTATE_0 = None,
         ROTATE_90,
         ROTATE_180,
         ROTATE_270,
-        Exact
+        Exact = None
     }
 
+    /// <summary>None and Exact (as stored, no flip) are one state, as the callers switch on it.</summary>
     public enum FlipState
     {
         None,
         Horizontally,
         Vertically,
         Both,
-        Exact
+        Exact = None
     }
 
     /// <summary>Coordinates of a label's Area and points.</summary>

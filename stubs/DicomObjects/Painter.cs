@@ -75,8 +75,6 @@ namespace DicomObjects.Rendering
 
         public static void DrawLabel(Graphics g, DicomLabel l, DicomImage image, Rectangle cell, Matrix m)
         {
-            if (l.LabelType == LabelType.None)
-                return;
             RectangleF a = l.Area;
             PointF p1 = ToScreen(a.Location, l.ScaleMode, image, cell, m);
             PointF p2 = ToScreen(new PointF(a.Right, a.Bottom), l.ScaleMode, image, cell, m);
@@ -119,6 +117,7 @@ namespace DicomObjects.Rendering
                     DrawText(g, l, Orientation(l.Text, image), box, scale);
                     break;
                 default:
+                    // Text, and None: no shape, only its text (the pixel probe).
                     string text = l.LabelType == LabelType.FormattedText ? Expand(l.Text, image, cell, m) : l.Text;
                     DrawText(g, l, text, box, scale);
                     break;
