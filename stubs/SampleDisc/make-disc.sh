@@ -1,19 +1,20 @@
 #!/usr/bin/env bash
 # Sample disc generator (stand-in for a real patient disc; the output is not committed).
-#   bash stubs/SampleDisc/make-disc.sh OUTDIR
+#   bash stubs/SampleDisc/make-disc.sh OUTDIR [ENCDIR]
 # lays OUTDIR/dicomdir (lower case, as the viewer asks for it) beside OUTDIR/IMAGES/*, the
-# results page's OUTDIR/results/results.xml, and OUTDIR/encrypted/, the same disc with every file
-# in the DicomObjects stand-in's encrypted format under the access code 1234.
+# results page's OUTDIR/results/results.xml, and ENCDIR (default OUTDIR-encrypted), the same disc
+# with every file in the DicomObjects stand-in's encrypted format under the access code 1234.
 # Needs dcmtk (dump2dcm, dcmmkdir), opj_compress (libopenjp2-tools), python3 and openssl.
 #   DOE^JOHN  P0001  study 1.1: CT series (4 axial slices), MR series (3 sagittal slices with a
 #                    VOI LUT sequence), PR series (GSPS for the CT slices)
 #   ROE^JANE  P0002  study 2.1: NM series (one image of 4 frames), CT series (one slice in
 #                    JPEG 2000 lossless, IMAGES/CTJ2K: the pixels of IMAGES/CT1)
 set -euo pipefail
-out=${1:?usage: make-disc.sh OUTDIR}
+out=${1:?usage: make-disc.sh OUTDIR [ENCDIR]}
+enc=${2:-${out%/}-encrypted}
 code=1234
 root=2.25.4242
-rm -rf "$out"
+rm -rf "$out" "$enc"
 mkdir -p "$out/IMAGES" "$out/results"
 tmp=$(mktemp -d)
 trap 'rm -rf "$tmp"' EXIT
@@ -265,8 +266,8 @@ EOF
 # Encrypted copy: "DOENC1" + salt(16) + verifier(32) + AES-256-CBC/PKCS7 of the file, where
 # PBKDF2-HMAC-SHA1(code, salt, 10000 iterations) gives 80 bytes = key(32) | iv(16) | verifier(32).
 (cd "$out" && find dicomdir IMAGES results -type f) | while read -r f; do
-	mkdir -p "$out/encrypted/$(dirname "$f")"
-	read -r key iv < <(python3 - "$code" "$out/encrypted/$f" <<'PY'
+	mkdir -p "$enc/$(dirname "$f")"
+	read -r key iv < <(python3 - "$code" "$enc/$f" <<'PY'
 import hashlib, os, sys
 salt = os.urandom(16)
 km = hashlib.pbkdf2_hmac('sha1', sys.argv[1].encode(), salt, 10000, 80)
@@ -274,5 +275,5 @@ open(sys.argv[2], 'wb').write(b'DOENC1' + salt + km[48:80])
 print(km[:32].hex(), km[32:48].hex())
 PY
 )
-	openssl enc -aes-256-cbc -K "$key" -iv "$iv" -in "$out/$f" >> "$out/encrypted/$f"
+	openssl enc -aes-256-cbc -K "$key" -iv "$iv" -in "$out/$f" >> "$enc/$f"
 done

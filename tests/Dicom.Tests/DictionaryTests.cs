@@ -86,7 +86,7 @@ namespace Dicom.Tests
 			Assert.Throws<NotSupportedException>(() => DicomDataSetEx.Add(ds, "NoSuchTag", "x"));
 			Assert.Throws<NotSupportedException>(() => DicomDataSetEx.Remove(ds, "NoSuchTag"));
 
-			Assert.Equal("DOE^JOHN", DicomDataSetEx.AttrString(Disc.Read("encrypted/IMAGES/CT1", "1234"), "PatientName"));
+			Assert.Equal("DOE^JOHN", DicomDataSetEx.AttrString(Disc.Read("../disc-encrypted/IMAGES/CT1", "1234"), "PatientName"));
 		}
 
 		[Fact]

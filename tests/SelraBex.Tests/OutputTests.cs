@@ -337,7 +337,7 @@ namespace SelraBex.Tests
 		public void ResultsPageFromPlainAndEncryptedDisc()
 		{
 			SelraBexForm form = Viewer.Open();
-			string encrypted = Path.Combine(Application.StartupPath, "encrypted");
+			string encrypted = Path.GetFullPath(Path.Combine(Application.StartupPath, "..", "disc-encrypted"));
 			try
 			{
 				Viewer.Set(form, "_startingDataDir", encrypted);

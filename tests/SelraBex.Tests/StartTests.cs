@@ -47,7 +47,7 @@ static class Driver {
 		static string Repo()
 		{
 			for (DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); d != null; d = d.Parent)
-				if (File.Exists(Path.Combine(d.FullName, "tests", "disc", "encrypted", "dicomdir")))
+				if (File.Exists(Path.Combine(d.FullName, "tests", "disc-encrypted", "dicomdir")))
 					return d.FullName;
 			throw new FileNotFoundException("No sample disc: run bash stubs/SampleDisc/make-disc.sh tests/disc");
 		}
@@ -66,7 +66,7 @@ static class Driver {
 			string repo = Repo();
 			string disc = Path.Combine(Path.GetTempPath(), "selrabex-" + Path.GetRandomFileName());
 			string bin = Path.Combine(repo, "006_ValdaRixApplicationsSelraBex", "bin", "Debug", "net48");
-			Copy(Path.Combine(repo, "tests", "disc", "encrypted"), disc);
+			Copy(Path.Combine(repo, "tests", "disc-encrypted"), disc);
 			Copy(bin, disc);
 			try
 			{
