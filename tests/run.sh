@@ -10,7 +10,7 @@ runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 status=0
 # The viewer looks for dicomdir beside the entry program, so the runner starts from the disc.
 cp "$(dirname "$runner")"/* tests/disc/
-xvfb-run -a mono tests/disc/xunit.console.exe tests/*/bin/Debug/net48/*.Tests.dll -parallel none -xml tests/results.xml || status=$?
+timeout 1800 xvfb-run -a mono tests/disc/xunit.console.exe tests/*/bin/Debug/net48/*.Tests.dll -parallel none -xml tests/results.xml || status=$?
 python3 - <<'PY'
 import xml.etree.ElementTree as ET
 r = ET.parse('tests/results.xml').getroot()
