@@ -696,8 +696,7 @@ namespace ValdaRix.Applications.SelraBex
             double[] ori = GetDoubles(dicomViewer1.Images[node.SeriesPos], 0x0020, 0x0037, 6);
             if (ori != null)
             {
-                Media3D.Vector3D normal = Media3D.Vector3D.CrossProduct(
-                    new Media3D.Vector3D(ori[0], ori[1], ori[2]), new Media3D.Vector3D(ori[3], ori[4], ori[5]));
+                Media3D.Vector3D normal = SliceNormal(ori);
                 double x = Math.Abs(Media3D.Vector3D.DotProduct(normal, new Media3D.Vector3D(1, 0, 0)));
                 double y = Math.Abs(Media3D.Vector3D.DotProduct(normal, new Media3D.Vector3D(0, 1, 0)));
                 double z = Math.Abs(Media3D.Vector3D.DotProduct(normal, new Media3D.Vector3D(0, 0, 1)));
