@@ -2,7 +2,8 @@
 // RibbonPanel, RibbonBar and ItemPanel. The ribbon is a WinForms control with a tab strip
 // (quick access items, one button per RibbonTabItem, then its other items) above the selected
 // tab's RibbonPanel; each RibbonBar shows its items as ToolStrip buttons, split buttons and
-// drop-downs with its title underneath. Keys listed in a ButtonItem's Shortcuts click it when
+// drop-downs with its title underneath, and a panel whose bars are wider than it scrolls
+// sideways. Keys listed in a ButtonItem's Shortcuts click it when
 // pressed in the ribbon's form. Styling is kept as plain properties and not drawn.
 using System;
 using System.Collections.Generic;
@@ -176,12 +177,17 @@ namespace DevComponents.DotNetBar
         public string QatRemoveItemText { get; set; }
     }
 
-    /// <summary>A tab's page: its RibbonBars side by side, the last added leftmost.</summary>
+    /// <summary>A tab's page: its RibbonBars side by side, the last added leftmost; a scroll bar
+    /// along the bottom brings in the bars that lie past the right edge.</summary>
     public class RibbonPanel : Panel
     {
+        private readonly HScrollBar _scroll = new HScrollBar { Visible = false, SmallChange = 40 };
+
         public RibbonPanel()
         {
             Dock = DockStyle.Fill;
+            Controls.Add(_scroll);
+            _scroll.ValueChanged += (sender, e) => PerformLayout();
         }
 
         public ElementStyle Style { get; } = new ElementStyle();
@@ -199,12 +205,24 @@ namespace DevComponents.DotNetBar
         protected override void OnLayout(LayoutEventArgs levent)
         {
             // Laid out as left-docked bars would be, each as wide as its items need.
-            int x = Padding.Left;
+            int total = Padding.Horizontal;
+            for (int i = Controls.Count - 1; i >= 0; i--)
+                if (Controls[i] != _scroll)
+                    total += Controls[i].GetPreferredSize(Size.Empty).Width + 2;
+            bool scrolls = total > ClientSize.Width && ClientSize.Width > 0;
+            _scroll.Visible = scrolls;
+            _scroll.SetBounds(0, ClientSize.Height - _scroll.Height, ClientSize.Width, _scroll.Height);
+            _scroll.LargeChange = Math.Max(1, ClientSize.Width);
+            _scroll.Maximum = Math.Max(0, total - 1);
+            int x = Padding.Left - (scrolls ? _scroll.Value : 0);
+            int height = Math.Max(0, ClientSize.Height - Padding.Vertical - (scrolls ? _scroll.Height : 0));
             for (int i = Controls.Count - 1; i >= 0; i--)
             {
                 Control bar = Controls[i];
+                if (bar == _scroll)
+                    continue;
                 int width = bar.GetPreferredSize(Size.Empty).Width;
-                bar.SetBounds(x, Padding.Top, width, Math.Max(0, ClientSize.Height - Padding.Vertical));
+                bar.SetBounds(x, Padding.Top, width, height);
                 x += width + 2;
             }
         }
