@@ -36,22 +36,29 @@ namespace DicomObjects
         public RectangleF Area { get; set; }
 
         /// <summary>Screen position of the image's top-left corner within its cell (fixed-zoom modes).</summary>
-        public Point Scroll { get; set; }
+        public Point Scroll { get { return scroll; } set { scroll = value; Update(); } }
+        Point scroll;
 
         /// <summary>Screen pixels per image pixel (fixed-zoom modes).</summary>
-        public float Zoom { get; set; } = 1;
+        public float Zoom { get { return zoom; } set { zoom = value; Update(); } }
+        float zoom = 1;
 
-        public StretchModes StretchMode { get; set; } = StretchModes.SizeToFit;
-        public RotateState RotateState { get; set; }
-        public FlipState FlipState { get; set; }
+        // Setting what the viewer paints repaints it.
+        public StretchModes StretchMode { get { return stretchMode; } set { stretchMode = value; Update(); } }
+        public RotateState RotateState { get { return rotateState; } set { rotateState = value; Update(); } }
+        public FlipState FlipState { get { return flipState; } set { flipState = value; Update(); } }
+        StretchModes stretchMode = StretchModes.SizeToFit;
+        RotateState rotateState;
+        FlipState flipState;
         public Pen BorderPen { get; set; } = new Pen(Color.Gray, 1);
 
         /// <summary>Shown or hidden, per overlay group 6000..601E.</summary>
         public bool[] OverlayVisible { get; } = { true, true, true, true, true, true, true, true, true, true, true, true, true, true, true, true };
 
         /// <summary>Interpolation when the image is shown larger / smaller than its pixels.</summary>
-        public FilterMode MagnificationMode { get; set; } = FilterMode.BiLinear;
-        public FilterMode MinificationMode { get; set; } = FilterMode.MovingAvg;
+        public FilterMode MagnificationMode { get { return magnification; } set { magnification = value; Update(); } }
+        public FilterMode MinificationMode { get { return minification; } set { minification = value; Update(); } }
+        FilterMode magnification = FilterMode.BiLinear, minification = FilterMode.MovingAvg;
 
         public float LevelShift { get; set; }
         public float WidthMultiplier { get; set; } = 1;
@@ -74,7 +81,7 @@ namespace DicomObjects
         public int Frame
         {
             get { return frame; }
-            set { frame = Math.Max(1, Math.Min(FrameCount, value)); }
+            set { frame = Math.Max(1, Math.Min(FrameCount, value)); Update(); }
         }
 
         /// <summary>Columns x Rows.</summary>
@@ -106,7 +113,7 @@ namespace DicomObjects
         }
 
         /// <summary>The grayscale softcopy presentation state applied to the image; setting one hands
-        /// every feature to it (PresentationStateFeaturesUsed).</summary>
+        /// every feature to it (PresentationStateFeaturesUsed) and holds it in PresentationStates.</summary>
         public DicomDataSet PresentationState
         {
             get { return presentationState; }
@@ -115,6 +122,7 @@ namespace DicomObjects
                 presentationState = value;
                 presentationStateLabels = null;
                 PresentationStateFeaturesUsed = value == null ? 0 : AllFeatures;
+                PresentationStates = value == null ? null : new DicomDataSetCollection { value };
             }
         }
 
