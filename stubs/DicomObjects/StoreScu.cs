@@ -20,6 +20,7 @@ namespace DicomObjects
 
         readonly Stream stream;
         int peerMaxPdu = 16384;
+        int[] results;  // the A-ASSOCIATE-AC result of each presentation context
 
         StoreScu(Stream stream)
         {
@@ -59,6 +60,8 @@ namespace DicomObjects
                 for (int i = 0; i < dataSets.Count; i++)
                 {
                     string ts = accepted[contextOf[i]];
+                    if (ts == null && scu.results[contextOf[i]] == 4) // 4: transfer syntaxes not supported
+                        throw new DicomException(string.Format("{0} refused transfer syntax {1} for SOP class {2}", calledAE, string.Join(", ", contexts[contextOf[i]].Value), dataSets[i].SOPClass), 0x402);
                     if (ts == null)
                         throw new DicomException(string.Format("{0} refused SOP class {1}", calledAE, dataSets[i].SOPClass), 0x402);
                     scu.Store(dataSets[i], 2 * contextOf[i] + 1, ts, i + 1);
@@ -159,13 +162,16 @@ namespace DicomObjects
             if (type != 2)
                 throw new DicomException("Unexpected reply to the association request", 0x406);
             var accepted = new string[contexts.Count];
+            results = new int[contexts.Count];
             for (int at = 68; at + 4 <= reply.Length;)
             {
                 int itemType = reply[at], length = (reply[at + 2] << 8) | reply[at + 3];
                 int start = at + 4;
+                int index = itemType == 0x21 ? (reply[start] - 1) / 2 : -1;
+                if (index >= 0 && index < results.Length)
+                    results[index] = reply[start + 2];
                 if (itemType == 0x21 && reply[start + 2] == 0)
                 {
-                    int index = (reply[start] - 1) / 2;
                     for (int sub = start + 4; sub + 4 <= start + length;)
                     {
                         int subLength = (reply[sub + 2] << 8) | reply[sub + 3];
