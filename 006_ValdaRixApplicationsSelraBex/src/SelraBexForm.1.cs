@@ -1210,7 +1210,14 @@ namespace ValdaRix.Applications.SelraBex
         private static string AttributeText(DicomAttribute attr)
         {
             if (attr.VR == "OB" || attr.VR == "OW" || attr.VR == "OF" || attr.VR == "UN")
-                return string.Format("{0} bytes", attr.RawData == null ? 0 : attr.RawData.Length);
+            {
+                // Encapsulated pixel data holds its fragments, not raw bytes.
+                long length = attr.RawData == null ? 0 : attr.RawData.Length;
+                if (attr.Value is byte[][] fragments)
+                    foreach (byte[] fragment in fragments)
+                        length += fragment.Length;
+                return string.Format("{0} bytes", length);
+            }
             try
             {
                 string text = MasterDicomDictionary.GetAttrAsString(attr);

@@ -8,6 +8,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DicomObjects;
@@ -117,9 +118,10 @@ namespace SelraBex.Tests
 		[Fact]
 		public void HeaderDumpNamesEveryAttribute()
 		{
-			SelraBexForm form = Viewer.Open();
+			SelraBexForm form = Viewer.Open(Viewer.Study2);
 			try
 			{
+				Viewer.Click(form, "NextSeriesButton_Click"); // the JPEG 2000 CT
 				string dump = null;
 				var seen = Answering(() => Item<ButtonItem>(form, "DICOMInfobuttonItem").RaiseClick(), f =>
 				{
@@ -128,9 +130,12 @@ namespace SelraBex.Tests
 					return f.Text;
 				});
 				Assert.Equal(1, seen.Count);
-				Assert.StartsWith("DOE", seen[0]);
-				Assert.Contains("# Used TransferSyntax: Explicit VR Little Endian", dump);
-				Assert.Contains("(0010,0010) PN [DOE^JOHN]  # 1, PatientName", dump);
+				Assert.StartsWith("ROE", seen[0]);
+				Assert.Contains("# Used TransferSyntax: JPEG 2000", dump);
+				Assert.Contains("(0010,0010) PN [ROE^JANE]  # 1, PatientName", dump);
+				// Encapsulated pixel data: the length of its fragments.
+				Match pixels = Regex.Match(dump, @"\(7fe0,0010\) OB \[(\d+) bytes\]");
+				Assert.True(pixels.Success && int.Parse(pixels.Groups[1].Value) > 100, dump);
 				Assert.DoesNotContain("UnknownTag", dump);
 			}
 			finally { form.Dispose(); }
