@@ -191,16 +191,20 @@ namespace DicomObjects
             }
         }
 
+        /// <summary>The presentation state's flip is drawn only while it also holds RotationAlt; once
+        /// that is taken back, the image's own RotateState and FlipState set its orientation.</summary>
+        const PresentationStateFeatures FlipFeatures = PresentationStateFeatures.Flip | PresentationStateFeatures.RotationAlt;
+
         internal bool FlipH()
         {
-            if (Uses(PresentationStateFeatures.Flip))
+            if (Uses(FlipFeatures))
                 return Gsps.Flip(presentationState);
             return FlipState == FlipState.Horizontally || FlipState == FlipState.Both;
         }
 
         bool FlipV()
         {
-            return !Uses(PresentationStateFeatures.Flip) && (FlipState == FlipState.Vertically || FlipState == FlipState.Both);
+            return !Uses(FlipFeatures) && (FlipState == FlipState.Vertically || FlipState == FlipState.Both);
         }
 
         /// <summary>Rotation (clockwise) and flips, mapping image pixels into the rotated image's box at 0,0.</summary>
@@ -232,10 +236,13 @@ namespace DicomObjects
             Matrix m = Orientation();
             RectangleF region = RectangleF.Empty;
             float scale = 0;
-            bool psArea = Uses(PresentationStateFeatures.Zoom | PresentationStateFeatures.Scroll) && Gsps.DisplayedArea(presentationState, this, out region, out scale);
+            // The displayed area is drawn while the presentation state holds zoom, scroll and the
+            // orientation; after that the image's own Zoom and Scroll place it.
+            bool psShape = Uses(PresentationStateFeatures.Zoom | PresentationStateFeatures.Scroll | PresentationStateFeatures.RotationAlt);
+            bool psArea = psShape && Gsps.DisplayedArea(presentationState, this, out region, out scale);
             bool fit = psArea ? scale <= 0
                 : mode == StretchModes.SizeToFit || mode == StretchModes.DCSApplyMEROIAndFitWindowWidthToMT
-                  || (mode == StretchModes.USE_PRESENTATION_STATE_SHAPE && Uses(PresentationStateFeatures.Zoom | PresentationStateFeatures.Scroll))
+                  || (mode == StretchModes.USE_PRESENTATION_STATE_SHAPE && psShape)
                   || mode == StretchModes.DotNetSingleBit;
             if (!psArea)
             {
@@ -267,8 +274,8 @@ namespace DicomObjects
         }
 
         /// <summary>Copies what the presentation state sets for these features into the image's own
-        /// state: zoom and scroll (from the matrix), rotation, flip, window/level, and its
-        /// annotations as labels.</summary>
+        /// state: zoom and scroll (from the matrix), rotation, flip (RotationAlt copies both),
+        /// window/level, and its annotations as labels.</summary>
         public void PresentationStateToCurrent(Matrix matrix, PresentationStateFeatures features)
         {
             if ((features & (PresentationStateFeatures.Zoom | PresentationStateFeatures.Scroll)) != 0)
@@ -290,7 +297,7 @@ namespace DicomObjects
                     default: RotateState = RotateState.ROTATE_0; break;
                 }
             }
-            if ((features & PresentationStateFeatures.Flip) != 0)
+            if ((features & FlipFeatures) != 0)
                 FlipState = Gsps.Flip(presentationState) ? FlipState.Horizontally : FlipState.None;
             if ((features & WindowFeatures) != 0 && Uses(WindowFeatures))
             {

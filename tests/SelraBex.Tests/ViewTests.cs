@@ -229,28 +229,42 @@ namespace SelraBex.Tests
 			{
 				DicomViewer v = Viewer.Screen(form);
 				DicomImage img = v.Images[0];
-				Rectangle cell = v.CellArea(0);
-				Point left = new Point(cell.X + cell.Width / 2 - 100, cell.Y + cell.Height / 2);
+				Point c = Centre(v, 0);
+				Point left = new Point(c.X - 100, c.Y), up = new Point(c.X, c.Y - 100);
 				// The bright spot of CT1 is at column 8: left of the centre, until flipped.
 				Assert.True(v.ImagePosition(left).X < 16);
-				Viewer.Click(form, "FlipHorizontalbutton_Click");
-				Assert.Equal(FlipState.Horizontally, img.FlipState);
-				Assert.True(v.ImagePosition(left).X > 16);
-				Viewer.Click(form, "FlipVerticalbutton_Click");
-				Assert.Equal(FlipState.Both, ((DCSDicomImage)img).SeriesTag.SeriesFlipState);
-				Viewer.Click(form, "FlipHorizontalbutton_Click");
-				Viewer.Click(form, "FlipVerticalbutton_Click");
-				Assert.Equal(FlipState.None, img.FlipState);
 
+				// The CT's presentation state sets its orientation until the first turn takes it over.
 				Viewer.Click(form, "RotateRightbutton_Click");
 				Assert.Equal(RotateState.ROTATE_270, img.RotateState);
 				Viewer.Click(form, "RotateLeftbutton_Click");
 				Viewer.Click(form, "RotateLeftbutton_Click");
 				Assert.Equal(RotateState.ROTATE_90, img.RotateState);
 				Assert.Equal(RotateState.ROTATE_90, ((DCSDicomImage)img).SeriesTag.SeriesRotationState);
-				// A quarter turn left: the image's top is now on the left, and it stays centred.
+				// A quarter turn left: the image's top is now on the left, its right side at the top,
+				// and it stays centred; a vertical flip then puts the right side at the bottom.
 				PointF q = v.ImagePosition(left);
 				Assert.True(q.Y < 12 && Math.Abs(q.X - 16) < 1);
+				Assert.True(v.ImagePosition(up).X > 20);
+				Viewer.Click(form, "FlipVerticalbutton_Click");
+				Assert.True(v.ImagePosition(up).X < 12);
+				Viewer.Click(form, "RotateRightbutton_Click");
+				Viewer.Click(form, "FlipVerticalbutton_Click");
+
+				Viewer.Click(form, "FlipHorizontalbutton_Click");
+				Assert.Equal(FlipState.Horizontally, img.FlipState);
+				Assert.True(v.ImagePosition(left).X > 16);
+				// A pan drag after the flip keeps the image point under the pointer.
+				PointF under = v.ImagePosition(c);
+				Viewer.Click(form, "PanButton_Click");
+				Drag(form, MouseButtons.Left, c, new Point(c.X + 100, c.Y));
+				PointF moved = v.ImagePosition(new Point(c.X + 100, c.Y));
+				Assert.True(Math.Abs(moved.X - under.X) < 0.2 && Math.Abs(moved.Y - under.Y) < 0.2, moved + " was " + under);
+				Viewer.Click(form, "FlipVerticalbutton_Click");
+				Assert.Equal(FlipState.Both, ((DCSDicomImage)img).SeriesTag.SeriesFlipState);
+				Viewer.Click(form, "FlipHorizontalbutton_Click");
+				Viewer.Click(form, "FlipVerticalbutton_Click");
+				Assert.Equal(FlipState.None, img.FlipState);
 			}
 			finally { form.Dispose(); }
 		}
