@@ -73,14 +73,30 @@ internal class ClientTlsAuthentication : TlsAuthentication
         // Validate certification path
         validator.Validate(certPath, parameters);
 
-        IList subjectDN = new X509Certificate(serverCertificate.GetCertificateList()[0]).SubjectDN.GetValueList(X509Name.CN);
+        X509Certificate serverCert = new X509Certificate(serverCertificate.GetCertificateList()[0]);
+        IList subjectDN = serverCert.SubjectDN.GetValueList(X509Name.CN);
+        // The names of the server: the DNS and IP entries of the subject alternative names, or else the first CN
+        List<string> names = new List<string>();
+        ICollection altNames = serverCert.GetSubjectAlternativeNames();
+        if (altNames != null)
+            foreach (IList altName in altNames)
+                if ((int)altName[0] == GeneralName.DnsName)
+                    names.Add((string)altName[1]);
+                else if ((int)altName[0] == GeneralName.IPAddress) // "#" and the address bytes in hex
+                    names.Add(new System.Net.IPAddress(Org.BouncyCastle.Utilities.Encoders.Hex.Decode(((string)altName[1]).Substring(1))).ToString());
 
-        if (subjectDN.Count == 0)
+        if (subjectDN.Count == 0 && names.Count == 0)
             throw new TlsFatalAlert(AlertDescription.unrecognized_name);
         if (!tlsClient.CheckHostName)
             return;
-        // Check valid certificate name
-        if (subjectDN[0].ToString() != tlsClient.RemoteHostName)
+        if (names.Count == 0)
+            names.Add(subjectDN[0].ToString());
+        // Check valid certificate name: letter case aside, and "*." standing for the first label of the host only,
+        // in a name of three labels or more
+        string host = tlsClient.RemoteHostName ?? "";
+        string parent = host.IndexOf('.') > 0 ? host.Substring(host.IndexOf('.')) : null;
+        if (!names.Exists(name => string.Equals(name, host, StringComparison.OrdinalIgnoreCase)
+                || (name.StartsWith("*.") && name.IndexOf('.', 2) > 0 && string.Equals(name.Substring(1), parent, StringComparison.OrdinalIgnoreCase))))
             throw new TlsFatalAlert(AlertDescription.unrecognized_name);
     }
 

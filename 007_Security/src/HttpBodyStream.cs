@@ -48,7 +48,7 @@ internal class HttpBodyStream:Stream
 			{
 				case BodyMode.Start:
 					{
-						Dictionary<string, string> headers = new Dictionary<string, string>();
+						Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 						reader.ReadLine();
 						string line=reader.ReadLine();
 						while(line!="")
@@ -76,7 +76,7 @@ internal class HttpBodyStream:Stream
 						}
 						if(this.mode == BodyMode.ReadChunked || this.mode == BodyMode.ReadBuffered)
 						{
-							string contentType = "Content-Type: " + headers["Content-Type"] + "\r\n\r\n";
+							string contentType = (headers.ContainsKey("Content-Type") ? "Content-Type: " + headers["Content-Type"] + "\r\n" : "") + "\r\n";
 							SetPending(Encoding.ASCII.GetBytes(contentType));
 						}
 					}
@@ -123,6 +123,8 @@ internal class HttpBodyStream:Stream
 					}
 					int num=Math.Min(count, remaining);
 					num=reader.Read(buffer, offset, num);
+					if(num<=0)
+						throw new EndOfStreamException();
 					offset+=num;
 					count-=num;
 					remaining-=num;

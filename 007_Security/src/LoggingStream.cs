@@ -77,14 +77,14 @@ internal class LoggingStream : Stream
     public override int Read(byte[] buffer, int offset, int count)
     {
         int bytesRead = m_wrappedStream.Read(buffer, offset, count);
-        // The dump works on its own zero-based array of count bytes, so the line offsets always
+        // The dump works on its own zero-based array of the bytes read, so the line offsets always
         // start at 0.
-        byte[] data = new byte[count];
-        Array.Copy(buffer, offset, data, 0, count);
+        byte[] data = new byte[bytesRead];
+        Array.Copy(buffer, offset, data, 0, bytesRead);
         if (string.IsNullOrEmpty(GetLabel()))
-            LogBytes("Association (" + GetInstanceId().ToString() + ") IN : ", data, count);
+            LogBytes("Association (" + GetInstanceId().ToString() + ") IN : ", data, bytesRead);
         else
-            LogBytes(GetLabel(), data, count);
+            LogBytes(GetLabel(), data, bytesRead);
         return bytesRead;
     }
 

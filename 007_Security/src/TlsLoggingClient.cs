@@ -155,12 +155,13 @@ internal static class Logger
     internal static void RaiseLogEvent(int logTraceSeverity, string line)
     {
         // With no subscribers, the message is dropped and no LogEventArgs is allocated.
-        if (logEvent != null)
+        LogHandler handler = logEvent;
+        if (handler != null)
         {
             var logArgs = new LogEventArgs();
             logArgs.SetLevel(logTraceSeverity);
             logArgs.SetMessage(line);
-            logEvent(logArgs);
+            handler(logArgs);
         }
     }
 

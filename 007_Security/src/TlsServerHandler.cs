@@ -43,6 +43,8 @@ internal class TlsServerHandler : DefaultTlsServer, TlsAuthentication
     
     public void NotifyServerCertificate(Certificate serverCertificate)
     {
+        // The peer's chain is checked against this server's trusted roots, as the client checks the server's.
+        new ClientTlsAuthentication(server, null).NotifyServerCertificate(serverCertificate);
     }
     
     

@@ -3,8 +3,11 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Authentication;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using System.Threading.Tasks;
@@ -71,6 +74,15 @@ namespace Security.Tests
 			});
 		}
 
+		/// <summary>A client that sends a few bytes that are no handshake and leaves, and one that sends nothing and stays; the
+		/// listener must go on to the next client. The caller disposes the silent one.</summary>
+		static TcpClient Interrupt(int port)
+		{
+			using (var broken = new TcpClient("127.0.0.1", port))
+				broken.GetStream().Write(Encoding.ASCII.GetBytes("GET / HTTP/1.0\r\n\r\n"), 0, 18);
+			return new TcpClient("127.0.0.1", port);
+		}
+
 		static void Answer(OnConnectArgs args)
 		{
 			string line = new StreamReader(args.Stream).ReadLine();
@@ -101,6 +113,8 @@ namespace Security.Tests
 
 			TlsClientBouncyCastle client = Client(certs.Folder);
 			Assert.Equal("pong ping", Talk(() => client.OpenStream("127.0.0.1", port)));
+			using (Interrupt(port))
+				Assert.Equal("pong ping", Talk(() => client.OpenStream("127.0.0.1", port)));
 			Assert.Equal("Org.BouncyCastle.Crypto.Tls.TlsStream", raised.Stream.GetType().FullName);
 			Assert.Equal(port, ((IPEndPoint)raised.Socket.LocalEndPoint).Port);
 		}
@@ -123,7 +137,11 @@ namespace Security.Tests
 				built.ChainPolicy.VerificationFlags = X509VerificationFlags.AllowUnknownCertificateAuthority;
 				return built.Build(new X509Certificate2(certificate)) && built.ChainElements[built.ChainElements.Count - 1].Certificate.Thumbprint == root.Thumbprint;
 			};
-			Assert.Equal("pong ping", Talk(() => client.OpenStream("127.0.0.1", port)));
+			Stream opened = null;
+			Assert.Equal("pong ping", Talk(() => opened = client.OpenStream("127.0.0.1", port)));
+			Assert.Equal(SslProtocols.Tls12, ((SslStream)opened).SslProtocol);
+			using (Interrupt(port))
+				Assert.Equal("pong ping", Talk(() => client.OpenStream("127.0.0.1", port)));
 		}
 
 		[Fact]
@@ -131,15 +149,23 @@ namespace Security.Tests
 		{
 			var listener = new TcpListener(IPAddress.Loopback, 0);
 			listener.Start();
-			Task.Run(() => { Socket s = listener.AcceptSocket(); Answer(new OnConnectArgs() { Socket = s, Stream = new NetworkStream(s) }); });
+			Task<string> afterAnswer = Task.Run(() =>
+			{
+				var args = new OnConnectArgs() { Socket = listener.AcceptSocket() };
+				args.Stream = new NetworkStream(args.Socket);
+				Answer(args);
+				return new StreamReader(args.Stream).ReadLine();
+			});
 			Stream opened = null;
 			Assert.Equal("pong ping", Talk(() => opened = new TlsClientNone().OpenStream("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port)));
 			Assert.IsType<NetworkStream>(opened);
+			opened.Dispose();
+			Assert.True(afterAnswer.Wait(TimeSpan.FromSeconds(30)), "disposing the stream leaves the socket open");
+			Assert.Null(afterAnswer.Result);
 			listener.Stop();
 		}
 
-		/// <summary>One handshake against a server run through Connect on a test-side listener (the server's own listener thread
-		/// would end the process on a failed handshake); returns the client's exception, or null.</summary>
+		/// <summary>One handshake against a server run through Connect on a test-side listener; returns the client's exception, or null.</summary>
 		Exception Handshake(TlsClientBouncyCastle client)
 		{
 			var server = new TlsServerBouncyCastle();
@@ -174,6 +200,11 @@ namespace Security.Tests
 			wrongHost.CheckHostName = false;
 			Assert.Null(Handshake(wrongHost));
 
+			// The certificate's CN is 127.0.0.1; localhost stands only in its subject alternative names, and letter case is not compared.
+			TlsClientBouncyCastle otherName = Client(certs.Folder);
+			otherName.RemoteHostName = "LocalHost";
+			Assert.Null(Handshake(otherName));
+
 			Exception noRoot = Handshake(new TlsClientBouncyCastle());
 			Assert.Contains(Chain(noRoot), e => e.Message == "Must have at least one trusted root");
 		}
@@ -189,7 +220,32 @@ namespace Security.Tests
 
 			int offered = lines.IndexOf("Offered Cipher Suites:");
 			Assert.Equal(new TlsClientBouncyCastle().TlsCipherSuite.Select(c => c.ToString()), lines.Skip(offered + 1).Take(9));
-			Assert.Contains("Selected Cipher Suite=TLS_RSA_WITH_3DES_EDE_CBC_SHA", lines);
+			Assert.Contains("Selected Cipher Suite=TLS_RSA_WITH_AES_128_CBC_SHA", lines);
+		}
+
+		[Fact]
+		public void LoggingStream_DumpsOnlyTheBytesRead()
+		{
+			var lines = new List<string>();
+			Logger.LogHandler handler = e => { lock (lines) lines.Add(e.GetMessage()); };
+			Logger.AddHandler(handler);
+			byte[] buffer = Enumerable.Repeat((byte)'x', 8).ToArray();
+			try { Assert.Equal(3, new LoggingStream(new MemoryStream(Encoding.ASCII.GetBytes("abc"))).Read(buffer, 0, 8)); }
+			finally { Logger.RemoveHandler(handler); }
+			Assert.EndsWith(") IN : 61 62 63  abc", Assert.Single(lines));
+		}
+
+		static string ReadBody(string response, bool includeContentType)
+		{
+			var body = new HttpBodyStream(new LineReader(new MemoryStream(Encoding.ASCII.GetBytes(response))), includeContentType);
+			return Within(() => new StreamReader(body).ReadToEnd());
+		}
+
+		[Fact]
+		public void HttpBodyStream_ReadsABodyWithoutContentType_FailsOnAShortOne()
+		{
+			Assert.Equal("\r\nhello", ReadBody("HTTP/1.1 200 OK\r\ncontent-length: 5\r\n\r\nhello", true));
+			Assert.Contains(Chain(Assert.Throws<AggregateException>(() => ReadBody("HTTP/1.1 200 OK\r\nContent-Length: 9\r\n\r\nhello", false))), e => e is EndOfStreamException);
 		}
 	}
 }

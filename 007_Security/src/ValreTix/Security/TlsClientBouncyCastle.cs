@@ -23,21 +23,21 @@ namespace ValreTix.Security
 
         #region Add cipher suites
         /// <summary>
-        /// The default order is 3DES, then AES-128, then AES-256, each with RSA, DHE-DSS and
+        /// The default order is AES-128, then AES-256, then 3DES, each with RSA, DHE-DSS and
         /// DHE-RSA key exchange. Replacing the list through the setter changes what later
         /// connections offer.
         /// </summary>
         List<TlsCipher> tlsCipherSuite = new List<TlsCipher>()
         {
-            TlsCipher.TLS_RSA_WITH_3DES_EDE_CBC_SHA,
-            TlsCipher.TLS_DHE_DSS_WITH_3DES_EDE_CBC_SHA,
-            TlsCipher.TLS_DHE_RSA_WITH_3DES_EDE_CBC_SHA,
             TlsCipher.TLS_RSA_WITH_AES_128_CBC_SHA,
             TlsCipher.TLS_DHE_DSS_WITH_AES_128_CBC_SHA,
             TlsCipher.TLS_DHE_RSA_WITH_AES_128_CBC_SHA,
             TlsCipher.TLS_RSA_WITH_AES_256_CBC_SHA,
             TlsCipher.TLS_DHE_DSS_WITH_AES_256_CBC_SHA,
-            TlsCipher.TLS_DHE_RSA_WITH_AES_256_CBC_SHA
+            TlsCipher.TLS_DHE_RSA_WITH_AES_256_CBC_SHA,
+            TlsCipher.TLS_RSA_WITH_3DES_EDE_CBC_SHA,
+            TlsCipher.TLS_DHE_DSS_WITH_3DES_EDE_CBC_SHA,
+            TlsCipher.TLS_DHE_RSA_WITH_3DES_EDE_CBC_SHA
         };
 
         public List<TlsCipher> TlsCipherSuite
@@ -64,14 +64,22 @@ namespace ValreTix.Security
         {
             Stream theOuterStream;
 
-            // IPv4 only, as in the plain client; the socket is left open after the TLS stream is
-            // returned.
+            // IPv4 only, as in the plain client; the socket closes with the TLS stream, or when
+            // the connect or the handshake fails.
             Socket theSocket = new Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
-            theSocket.Connect(Address, Port);
+            try
+            {
+                theSocket.Connect(Address, Port);
 
-            theOuterStream = new NetworkStream(theSocket);
+                theOuterStream = new NetworkStream(theSocket, true);
 
-            return TlsStream(Address, theOuterStream);
+                return TlsStream(Address, theOuterStream);
+            }
+            catch
+            {
+                theSocket.Close();
+                throw;
+            }
         }
 
         #region ITls members

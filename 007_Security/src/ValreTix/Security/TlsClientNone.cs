@@ -46,11 +46,18 @@ namespace ValreTix.Security
 
             // Only IPv4 is used; an address resolving only to IPv6 cannot connect.
             Socket theSocket = new Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
-            theSocket.Connect(Address, Port);
+            try
+            {
+                theSocket.Connect(Address, Port);
+            }
+            catch
+            {
+                theSocket.Close();
+                throw;
+            }
 
-            // The network stream does not own the socket, so disposing it does not close the
-            // socket.
-            theOuterStream = new NetworkStream(theSocket);
+            // The network stream owns the socket, so disposing it closes the socket.
+            theOuterStream = new NetworkStream(theSocket, true);
 
             return TlsStream(Address, theOuterStream);
         }

@@ -57,7 +57,7 @@ namespace ValreTix.Security
             X509Certificate2Collection X509Certificate2Collection;
             SslStream = new SslStream(OuterStream, false, ValidateServerCertificate);
             X509Certificate2Collection = new X509Certificate2Collection(Certificate);
-            SslStream.AuthenticateAsClient(Address, X509Certificate2Collection, SslProtocols.Tls, CheckCRL);
+            SslStream.AuthenticateAsClient(Address, X509Certificate2Collection, SslProtocols.Tls12, CheckCRL);
             return SslStream;
         }
 
@@ -66,9 +66,17 @@ namespace ValreTix.Security
             Socket Socket;
             Stream Stream;
             Socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            Socket.Connect(Address, Port);
-            Stream = new NetworkStream(Socket);
-            return TlsStream(Address, Stream);
+            try
+            {
+                Socket.Connect(Address, Port);
+                Stream = new NetworkStream(Socket, true);
+                return TlsStream(Address, Stream);
+            }
+            catch
+            {
+                Socket.Close();
+                throw;
+            }
         }
 
         public virtual void ModifyCredentials(EventArguments.ModifyCredentialArgs args)

@@ -31,23 +31,33 @@ namespace ValreTix.Security
 
         private void Listen(object State)
         {
-            OnConnectArgs OnConnectArgs;
             TcpListener TcpListener;
-            Socket Socket;
-            Stream Stream;
             TcpListener = State as TcpListener;
             TcpListener.Start();
             while (true)
             {
-                Socket = TcpListener.AcceptSocket();
-                Stream = Connect(new NetworkStream(Socket));
-                OnConnectArgs = new OnConnectArgs();
-                OnConnectArgs.Socket = Socket;
-                OnConnectArgs.Stream = Stream;
-                if (OnConnect != null)
+                Socket Socket = TcpListener.AcceptSocket();
+                // Each client is served on a thread of its own, so one that is slow to handshake
+                // holds up no other.
+                new Thread(() =>
                 {
-                    OnConnect(OnConnectArgs);
-                }
+                    OnConnectArgs OnConnectArgs;
+                    Stream Stream;
+                    try
+                    {
+                        Stream = Connect(new NetworkStream(Socket));
+                    }
+                    catch (IOException)
+                    {
+                        // A failed or broken off handshake closes its socket.
+                        Socket.Close();
+                        return;
+                    }
+                    OnConnectArgs = new OnConnectArgs();
+                    OnConnectArgs.Socket = Socket;
+                    OnConnectArgs.Stream = Stream;
+                    OnConnect?.Invoke(OnConnectArgs);
+                }) { IsBackground = true }.Start();
             }
         }
     }

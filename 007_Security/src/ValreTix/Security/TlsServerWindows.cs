@@ -75,7 +75,7 @@ namespace ValreTix.Security
         {
             SslStream SslStream;
             SslStream = new SslStream(OuterStream, false, CertificateValidationCallback);
-            SslStream.AuthenticateAsServer(Certificate, ClientAuthentication, SslProtocols.Tls, false);
+            SslStream.AuthenticateAsServer(Certificate, ClientAuthentication, SslProtocols.Tls12, CheckCRL);
             return SslStream;
         }
 
@@ -101,23 +101,33 @@ namespace ValreTix.Security
 
         private void Listen(object State)
         {
-            OnConnectArgs OnConnectArgs;
             TcpListener TcpListener;
-            Socket Socket;
-            Stream Stream;
             TcpListener = State as TcpListener;
             TcpListener.Start();
             while (true)
             {
-                Socket = TcpListener.AcceptSocket();
-                Stream = Connect(new NetworkStream(Socket));
-                OnConnectArgs = new OnConnectArgs();
-                OnConnectArgs.Socket = Socket;
-                OnConnectArgs.Stream = Stream;
-                if (onConnect is object)
+                Socket Socket = TcpListener.AcceptSocket();
+                // Each client is served on a thread of its own, so one that is slow to handshake
+                // holds up no other.
+                new Thread(() =>
                 {
-                    onConnect(OnConnectArgs);
-                }
+                    OnConnectArgs OnConnectArgs;
+                    Stream Stream;
+                    try
+                    {
+                        Stream = Connect(new NetworkStream(Socket));
+                    }
+                    catch (Exception e) when (e is IOException || e is AuthenticationException)
+                    {
+                        // A failed or broken off handshake closes its socket.
+                        Socket.Close();
+                        return;
+                    }
+                    OnConnectArgs = new OnConnectArgs();
+                    OnConnectArgs.Socket = Socket;
+                    OnConnectArgs.Stream = Stream;
+                    onConnect?.Invoke(OnConnectArgs);
+                }) { IsBackground = true }.Start();
             }
         }
 
