@@ -520,7 +520,7 @@ namespace ValdaRix.Applications.SelraBex
                                         GSPS.Add(Keyword.SeriesDescription, dss.SeriesDescription);
 
                                     if (dss[Keyword.SeriesNumber].ExistsWithValue)
-                                        GSPS.Add(Keyword.SeriesNumber, dss[Keyword.SeriesNumber]);
+                                        GSPS.Add(Keyword.SeriesNumber, dss[Keyword.SeriesNumber].Value);
 
                                     if (dss[Keyword.SeriesDate].ExistsWithValue)
                                     {
@@ -598,7 +598,7 @@ namespace ValdaRix.Applications.SelraBex
                                         i.DataSet.Add(Keyword.SeriesDescription, dss.SeriesDescription);
                                
                                     if (dss[Keyword.SeriesNumber].ExistsWithValue)
-                                        i.DataSet.Add(Keyword.SeriesNumber, dss[Keyword.SeriesNumber]);
+                                        i.DataSet.Add(Keyword.SeriesNumber, dss[Keyword.SeriesNumber].Value);
 
                                     if (dss[Keyword.SeriesDate].ExistsWithValue)
                                     {

@@ -297,9 +297,9 @@ namespace ValdaRix.Applications.SelraBex
 
                               string markuporthod = "";
                               List<string> MitraLines;
-                              // Only UN is decoded from raw bytes here; every other VR is read as
-                              // a string list.
-                              if (napkin.VR == "UN")
+                              // UN and OB are decoded from raw bytes, as in GetOtherLabels; every
+                              // other VR is read as a string list.
+                              if (napkin.VR == "UN" || napkin.VR == "OB")
                               {
                                  byte[] markup = (byte[])(object)napkin.RawData;
                                  markuporthod = Encoding.UTF8.GetString(markup);

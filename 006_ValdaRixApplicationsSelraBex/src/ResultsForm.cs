@@ -131,7 +131,16 @@ namespace ValdaRix.Applications.SelraBex
             // Process the list of files found in the directory.
             bool resultfound = false;
 
-            string[] fileEntries = Directory.GetFiles(targetDirectory);
+            string[] fileEntries;
+            try
+            {
+                fileEntries = Directory.GetFiles(targetDirectory);
+            }
+            catch (UnauthorizedAccessException)
+            {
+                // A folder the user may not read is passed over.
+                return false;
+            }
             foreach (string fileName in fileEntries)
             {
                 if (ProcessFile(fileName, searchstr, ref resultstr))
@@ -434,12 +443,9 @@ namespace ValdaRix.Applications.SelraBex
                 ItemList[0].WebBrowser1.Name = "webBrowserResults";
                 ItemList[0].WebBrowser1.Size = new System.Drawing.Size(588, 286);
                 ItemList[0].WebBrowser1.TabIndex = 0;
-                // Navigating to about:blank gives the control a Document to write into;
-                // Document.Write needs one.
-                ItemList[0].WebBrowser1.Url = new System.Uri("about:blank", System.UriKind.Absolute);
-
-
-                ItemList[0].WebBrowser1.Document.Write(htmlresults);
+                // The page is handed over as DocumentText, which the browser loads once its blank
+                // document is ready; navigation runs asynchronously, so Document is not there yet.
+                ItemList[0].WebBrowser1.DocumentText = htmlresults;
 
 
 

@@ -294,10 +294,10 @@ namespace ValdaRix.Applications.SelraBex
                 if (sb.Length > 0)
                 {
                     // Tag (0008,0020) is read as a DateTime. An image without this element, or
-                    // with an empty one, will fail here.
-                    DateTime seriesDate = ((System.DateTime)dicomViewer1.Images[_currindex][0x0008, 0x0020].Value);
+                    // with an empty one, shows no date.
+                    DateTime? seriesDate = dicomViewer1.Images[_currindex][0x0008, 0x0020].Value as DateTime?;
                     DicomDumpForm o = new DicomDumpForm(sb);
-                    o.SetHeaderTitle = string.Format("{0} - {1}", (dicomViewer1.Images[_currindex] as DCSDicomImage).FormattedName,seriesDate.ToLongDateString());
+                    o.SetHeaderTitle = string.Format("{0} - {1}", (dicomViewer1.Images[_currindex] as DCSDicomImage).FormattedName,seriesDate?.ToLongDateString());
                     o.ShowDialog();
                 }
             }
@@ -661,8 +661,8 @@ namespace ValdaRix.Applications.SelraBex
         }
 
         /// <summary>
-        /// F1 is handled here for the whole form and consumed. Other keys return false, which skips
-        /// the base ProcessCmdKey handling.
+        /// F1 is handled here for the whole form and consumed. Other keys go on to the base
+        /// ProcessCmdKey handling.
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
@@ -679,7 +679,7 @@ namespace ValdaRix.Applications.SelraBex
                 }
                 return true;
             }
-            return false;
+            return base.ProcessCmdKey(ref msg, keyData);
         }
 
         private void SelraBexForm_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)

@@ -578,7 +578,7 @@ namespace ValdaRix.Applications.SelraBex
                     }
                 }
 
-                for (int currRowNum = 0; currRowNum < theScreenMap.SeriesRows; currRowNum++)
+                for (int currRowNum = 0; currRowNum < theScreenMap.SeriesRows && seriesnum < this._seriesCollection.Count; currRowNum++)
                 {
                     for (int currColNum = 0; currColNum < theScreenMap.SeriesCols; currColNum++)
                     {
@@ -606,13 +606,12 @@ namespace ValdaRix.Applications.SelraBex
                                 seenimages.AddMany(seriesimages);
                             }
                         }
-                        // Once the last series has been placed, the current row stops filling. The
-                        // outer loop still moves to later rows, where it revisits the same series.
-                        if (seriesnum >= (this._seriesCollection.Count - 1)) //cant find a series to show...
+                        // Once the last series has been placed, no later cell is filled: the
+                        // current row and the rows below stay empty.
+                        if (++seriesnum >= this._seriesCollection.Count) //cant find a series to show...
                         {
                             break;
                         }
-                        seriesnum++;
 
                     }
                 }

@@ -110,7 +110,7 @@ namespace ValdaRix.Applications.SelraBex
                 {
                     var mr = "";
                     if (img.DataSet[Keyword.StationName].ExistsWithValue)
-                        mr = (string)img.DataSet[Keyword.MagneticFieldStrength].Value;
+                        mr = (string)img.DataSet[Keyword.StationName].Value;
                     if (img.DataSet[Keyword.MagneticFieldStrength].ExistsWithValue)
                     {
                         var lbl = Convert.ToDouble(img.DataSet[Keyword.MagneticFieldStrength].Value);
@@ -417,7 +417,7 @@ namespace ValdaRix.Applications.SelraBex
                 if (img.DataSet[Keyword.PatientSex].ExistsWithValue)
                     topRightLabel.Text += $"{"[Sex]"} \r\n";
 
-                if (img.DataSet[Keyword.StudyID].ExistsWithValue)
+                if (img.DataSet[Keyword.PatientID].ExistsWithValue)
                     topRightLabel.Text += $"{"[PatientID]"}\r\n";
 
                 if (img.DataSet[Keyword.AccessionNumber].ExistsWithValue)
@@ -452,7 +452,7 @@ namespace ValdaRix.Applications.SelraBex
                 if (img.DataSet.SOPClass != DicomUIDs.SOPClasses.SecondaryCapture)
                     if (img.DataSet[Keyword.ConvolutionKernel].ExistsWithValue)
                     {
-                        var rgStrOrientation = img.DataSet[Keyword.ConvolutionKernel].Value as string[];
+                        var rgStrOrientation = img.DataSet[Keyword.ConvolutionKernel].Value as string[] ?? new[] { img.DataSet[Keyword.ConvolutionKernel].Value.ToString() };
                         // Multiple kernel values are rejoined with a backslash, which is the DICOM
                         // multi-value separator.
                         for (var i = 0; i < rgStrOrientation.Length; i++)
@@ -666,8 +666,8 @@ namespace ValdaRix.Applications.SelraBex
                                         Media3D.Vector3D.DotProduct(vNormal, v1));
                     node.interslice_gap = (float)dist;
 
-                    // for now take the thickness out of the gap.
-                    var strThickness = (img0[Keyword.SliceThickness].Value).ToString();
+                    // for now take the thickness out of the gap; without one, the gap is the pitch.
+                    var strThickness = (img0[Keyword.SliceThickness].Value ?? 0).ToString();
 		    // WARNING :: PORTABILITY ISSUE float.Parse is culture specific
                     var thickness = float.Parse(strThickness);
                     // Slice thickness is subtracted so that the stored value is the gap between

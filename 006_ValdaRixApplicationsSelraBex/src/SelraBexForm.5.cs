@@ -335,13 +335,13 @@ namespace ValdaRix.Applications.SelraBex
                 {
                     dicomViewer1.Cursor = new Cursor(GetType(), "stack1.cur");
                     // Wheeling down advances the frame and wheeling up goes back by the same
-                    // number of notches.
-                    dicomViewer1.Images[_currindex].Frame += eDelta;
+                    // number of notches, no further than the last or the first frame.
+                    dicomViewer1.Images[_currindex].Frame = Math.Min(dicomViewer1.Images[_currindex].FrameCount, dicomViewer1.Images[_currindex].Frame + eDelta);
                     dicomViewer1.Images[_currindex].Update();
                 }
                 else if (e.Delta >= 120)
                 {
-                    dicomViewer1.Images[_currindex].Frame -= eDelta;
+                    dicomViewer1.Images[_currindex].Frame = Math.Max(1, dicomViewer1.Images[_currindex].Frame - eDelta);
                     dicomViewer1.Images[_currindex].Update();
                 }
             }

@@ -80,15 +80,15 @@ namespace ValdaRix.Applications.SelraBex
                 {
                     _slicing = true; 
                     // Multi-frame images step frames by pointer position relative to _sliceBase:
-                    // above it advances one frame per move event, below it goes back one, on it
-                    // nothing changes.
+                    // above it advances one frame per move event up to the last, below it goes
+                    // back one down to the first, on it nothing changes.
                     if (_framescrolling && dicomViewer1.Images[_currindex].FrameCount > 1)
                     {
-                        if (p.Y < _sliceBase)
+                        if (p.Y < _sliceBase && dicomViewer1.Images[_currindex].Frame < dicomViewer1.Images[_currindex].FrameCount)
                         {
                             dicomViewer1.Images[_currindex].Frame += 1;
                         }
-                        else if (p.Y > _sliceBase)
+                        else if (p.Y > _sliceBase && dicomViewer1.Images[_currindex].Frame > 1)
                         {
                             dicomViewer1.Images[_currindex].Frame -= 1;
                         }

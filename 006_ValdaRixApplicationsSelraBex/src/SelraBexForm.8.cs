@@ -109,11 +109,12 @@ namespace ValdaRix.Applications.SelraBex
 
                 if (OutString.Length > 0)
                 {
-                    // Study Date (0008,0020) is cast straight to DateTime for the dialog title.
-                    DateTime StudyDate = (DateTime)dicomViewer1.Images[_currindex][8, 32].Value;
+                    // Study Date (0008,0020) is read as a DateTime for the dialog title; without one
+                    // the title shows no date.
+                    DateTime? StudyDate = dicomViewer1.Images[_currindex][8, 32].Value as DateTime?;
                     DicomDumpForm dlg = new DicomDumpForm(OutString);
                     dlg.SetHeaderTitle = String.Format("{0} - {1}", ((DCSDicomImage)dicomViewer1.Images[_currindex]).FormattedName,
-                                                                    StudyDate.ToLongDateString());
+                                                                    StudyDate?.ToLongDateString());
                     dlg.ShowDialog();
                 }
             }
@@ -357,6 +358,10 @@ namespace ValdaRix.Applications.SelraBex
                 new System.Drawing.Printing.PrintPageEventHandler(printDocument1_PrintPage);
             printDocument1.OriginAtMargins = true;
             printDocument1.PrinterSettings = printerSettings1;
+            // Each Print is sent as one copy, as the loop below makes the others; the count chosen
+            // is put back afterwards.
+            short copies = printerSettings1.Copies;
+            printerSettings1.Copies = 1;
             // A failure on one image is reported and the loop continues with the remaining images.
             foreach (Int32 index in SeriesImages.SelectionList.Values)
             {
@@ -365,7 +370,7 @@ namespace ValdaRix.Applications.SelraBex
                 {
 
                     // Copies are produced by calling Print repeatedly rather than by the printer.
-                    for (Int32 i = 0; i < printerSettings1.Copies; i++)
+                    for (Int32 i = 0; i < copies; i++)
                     {
                         printDocument1.Print();
                     }
@@ -377,6 +382,7 @@ namespace ValdaRix.Applications.SelraBex
                         MessageBoxButtons.OK);
                 }
             }
+            printerSettings1.Copies = copies;
         }
 
         private void printerSetupCommand_Executed(object sender, EventArgs e)

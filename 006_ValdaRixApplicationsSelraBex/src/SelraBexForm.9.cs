@@ -86,6 +86,8 @@ namespace ValdaRix.Applications.SelraBex
                 }
             }
 
+            // A VOI LUT in use would hide the preset, so it is turned off, as for the rest of the series.
+            img.VoiLUT = 0;
             img.Level = level;
             img.Width = width;
 
@@ -194,9 +196,9 @@ namespace ValdaRix.Applications.SelraBex
             }
             else
             {
-                // When allowReset is set and the table is empty, WindowLevelInUse is set to 1 and
-                // entry 0 is read, so any caller passing true needs a non-empty table.
-                if (allowReset)
+                // With allowReset, WindowLevelInUse returns to 1 and entry 0 is read; an empty
+                // table leaves the image as it is.
+                if (allowReset && img.WindowLevelTable.Count > 0)
                 {
                     if (img.PresentationState != null)
                     {

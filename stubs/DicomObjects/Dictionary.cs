@@ -33,6 +33,7 @@ namespace DicomObjects
         public const int Modality = 0x00080060;
         public const int OperatorsName = 0x00081070;
         public const int PatientBirthDate = 0x00100030;
+        public const int PatientID = 0x00100020;
         public const int PatientPosition = 0x00185100;
         public const int PatientSex = 0x00100040;
         public const int PixelSpacing = 0x00280030;

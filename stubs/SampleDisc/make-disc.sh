@@ -114,6 +114,7 @@ done
 for s in 1 2 3; do
 	{ header DOE^JOHN P0001 1 MR 2 MRImageStorage $s; cat <<EOF
 (0008,0008) CS [ORIGINAL\PRIMARY\M]
+(0008,1010) SH [MRSTATION]
 (0018,0020) CS [SE]
 (0018,0021) CS [NONE]
 (0018,0023) CS [2D]

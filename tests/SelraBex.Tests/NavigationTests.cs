@@ -124,6 +124,10 @@ namespace SelraBex.Tests
 					Viewer.Click(form, "SeriesLayoutButton_Click");
 				Assert.Equal("CT1 MR1", Shown(form));
 				Assert.Equal(new RectangleF(0, 0, 0.5f, 1), Viewer.Screen(form).Images[4].Area);
+				// Two series in three rows: the second takes the middle row and the last stays empty.
+				using (Answer<ImageLayoutForm>(dialog => { dialog.Rows = 3; dialog.Cols = 1; Ok(dialog); }))
+					Viewer.Click(form, "SeriesLayoutButton_Click");
+				Assert.Equal(new RectangleF(0, 1 / 3f, 1, 1 / 3f), Viewer.Screen(form).Images[0].Area);
 			}
 			finally { form.Dispose(); }
 		}
@@ -207,6 +211,12 @@ namespace SelraBex.Tests
 				Viewer.Get<ButtonItem>(form, "AscendingbuttonItem").RaiseClick();
 				Assert.Equal("1 2 3 4", Order(form, 0, 4, 0x0020, 0x0013));
 				Assert.Equal("1 2 3", Order(form, 4, 3, 0x0020, 0x0013));
+
+				// Slices without a thickness sort as well.
+				foreach (DicomImage ct in Viewer.Screen(form).Images.Cast<DicomImage>().Take(4))
+					ct.DataSet.Remove(Keyword.SliceThickness);
+				Viewer.Get<ButtonItem>(form, "DescendingbuttonItem").RaiseClick();
+				Assert.Equal("4 3 2 1", Order(form, 0, 4, 0x0020, 0x0013));
 			}
 			finally { form.Dispose(); }
 		}

@@ -72,6 +72,7 @@ namespace SelraBex.Tests
 				Assert.NotNull(img.PresentationState);
 				int labels = img.Labels.Count;
 				int lung = Grey(img);
+				img.DataSet.Remove(Keyword.StudyID);
 
 				Item<ButtonItem>(form, "Labelbutton").RaiseClick();
 				Assert.True(img.Labels.Count < labels);
@@ -79,6 +80,9 @@ namespace SelraBex.Tests
 				Item<ButtonItem>(form, "ShowHideLabels").RaiseClick();
 				Assert.Equal(labels, Viewer.Screen(form).Images[0].Labels.Count);
 				Assert.True(Item<ButtonItem>(form, "ShowHideLabels").Checked);
+				// The Patient ID shows without a Study ID; the MR's field strength comes with its station name.
+				Assert.Contains(img.Labels.Cast<DicomLabel>(), l => l.Text.Contains("[PatientID]"));
+				Assert.Contains(Viewer.Screen(form).Images[4].Labels.Cast<DicomLabel>(), l => l.Text.StartsWith("1.5T MRSTATION"));
 
 				ComboBoxItem sizes = Item<ComboBoxItem>(form, "comboFontSize"), fonts = Item<ComboBoxItem>(form, "comboFont");
 				sizes.SelectedItem = sizes.Items.Cast<object>().First(i => i.ToString() == "20");
@@ -111,6 +115,16 @@ namespace SelraBex.Tests
 				var cycled = (DCSDicomImage)Viewer.Screen(form).Images[0];
 				Assert.Equal(1, cycled.CurrentPresentationState);
 				Assert.Same(form.GSPSTable[0], cycled.PresentationState);
+
+				// Private markup held as OB is read as well as UN.
+				var marked = new DicomDataSet();
+				marked.Add(0x0029, 0x0010, "LO", "MITRA OBJECT 1.0");
+				marked.Add(0x0029, 0x1000, "OB", System.Text.Encoding.UTF8.GetBytes("<mitra><markup><text start=\"1,2\" text=\"Note\"/></markup></mitra>"));
+				marked.Add(0x0031, 0x0010, "LO", "END");
+				Type reader = typeof(SelraBexForm).Assembly.GetType("ValdaRix.Applications.SelraBex.GetMitraLabels");
+				object read = Activator.CreateInstance(reader, true);
+				Viewer.Call(read, "GetLabels", marked);
+				Assert.Single((System.Collections.IList)reader.GetProperty("MitraLabels").GetValue(read));
 			}
 			finally { form.Dispose(); }
 		}
@@ -137,6 +151,10 @@ namespace SelraBex.Tests
 				Match pixels = Regex.Match(dump, @"\(7fe0,0010\) OB \[(\d+) bytes\]");
 				Assert.True(pixels.Success && int.Parse(pixels.Groups[1].Value) > 100, dump);
 				Assert.DoesNotContain("UnknownTag", dump);
+
+				// Without a Study Date the dump still opens.
+				Viewer.Screen(form).Images[Viewer.Get<int>(form, "_currindex")].DataSet.Remove(Keyword.StudyDate);
+				Assert.Single(Answering(() => Item<ButtonItem>(form, "DICOMInfobuttonItem").RaiseClick(), f => { f.Close(); return f.Text; }));
 			}
 			finally { form.Dispose(); }
 		}
@@ -229,6 +247,16 @@ namespace SelraBex.Tests
 				Assert.StartsWith("%!PS", plain);
 				Assert.Contains("image", plain);
 				Assert.NotEqual(plain, labelled);
+
+				// Two copies to the queue (stopped, so the jobs wait there): two jobs of one copy each.
+				Run("cupsdisable", "SelraBex", () => true, sock).WaitForExit(10000);
+				settings.PrintToFile = false;
+				settings.Copies = 2;
+				Assert.Empty(Answering(() => Item<ButtonItem>(form, "PrintbuttonItem").RaiseClick(), MessageText));
+				Assert.Equal(2, settings.Copies);
+				string queue = Run("lpq", "-l -P SelraBex", () => true, sock).StandardOutput.ReadToEnd();
+				Assert.Equal(2, Regex.Matches(queue, @"\[job \d+").Count);
+				Assert.DoesNotContain("copies of", queue);
 			}
 			finally
 			{
@@ -335,9 +363,9 @@ namespace SelraBex.Tests
 			}
 		}
 
-		/// <summary>Mono's WebBrowser has no engine (its Document stays null), so the results window
-		/// cannot show the page: the button's run ends at the browser step, after finding and
-		/// decrypting results.xml and transforming it; the page it computes is checked on its own.</summary>
+		/// <summary>Mono's WebBrowser has no engine, so the results window opens (after finding and
+		/// decrypting results.xml and transforming it) without drawing the page; the page it
+		/// computes is checked on its own.</summary>
 		[Fact]
 		public void ResultsPageFromPlainAndEncryptedDisc()
 		{
@@ -346,14 +374,14 @@ namespace SelraBex.Tests
 			try
 			{
 				Viewer.Set(form, "_startingDataDir", encrypted);
-				Func<Form, string> close = f => { f.Close(); return MessageText(f); };
+				Func<Form, string> close = f => { f.Close(); return f is ResultsForm ? "results window" : MessageText(f); };
 				string[] seen = Answering(() => Item<ButtonItem>(form, "ResultsButton").RaiseClick(), close).ToArray();
 				Viewer.Set(form, "_password", "1234");
 				seen = seen.Concat(Answering(() => Item<ButtonItem>(form, "ResultsButton").RaiseClick(), close)).ToArray();
 				string file = Path.Combine(encrypted, "results", "results.xml");
 				Assert.Equal(new[] {
 					"Fatal error loading results from " + file + ". Invalid password",
-					"Fatal error loading results from " + file + ". Object reference not set to an instance of an object"
+					"results window"
 				}, seen);
 
 				var results = new ResultsForm("", Application.StartupPath, "", Viewer.Screen(form).Images[0]);

@@ -149,6 +149,12 @@ namespace SelraBex.Tests
 				Key(form, Keys.F2 | Keys.Control);
 				Key(form, Keys.F2 | Keys.Control);
 				Assert.All(Series(v, 4, 3), i => Assert.Equal(2, i.VoiLUT));
+				// A preset key turns the VOI LUT off on the image in hand too; F2 with its window table empty leaves it.
+				Key(form, Keys.F3);
+				Assert.All(Series(v, 4, 3), i => Assert.Equal(0, i.VoiLUT));
+				mr.WindowLevelTable.Clear();
+				Key(form, Keys.F2);
+				Assert.Equal(new[] { 600f, 300f }, new[] { mr.Width, mr.Level });
 			}
 			finally { form.Dispose(); }
 		}
