@@ -362,7 +362,7 @@ namespace ValdaRix.Dicom.Dictionary
                         case "UL":
                             retVal = "";
                             // The multi-value branch expects a UInt64 array. The single-value
-                            // branch goes through Convert.ToInt32.
+                            // branch goes through Convert.ToUInt32.
                             if (attr.IsMultiple)
                             {
                                 UInt64[] tagml = (UInt64[])attr.Value;
@@ -380,7 +380,7 @@ namespace ValdaRix.Dicom.Dictionary
                                     retVal = tagml[0].ToString();
                             }
                             else
-                                retVal = Convert.ToInt32(attr.Value).ToString();
+                                retVal = Convert.ToUInt32(attr.Value).ToString();
                             break;
                         case "SQ":
                             retVal = "";

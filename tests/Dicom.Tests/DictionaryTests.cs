@@ -114,5 +114,13 @@ namespace Dicom.Tests
 			Assert.Equal("", s(ct, "ContrastBolusAgent"));
 			Assert.Equal("", s(ct, "ReferringPhysicianName"));
 		}
+
+		[Fact]
+		public void GetAttrAsString_UL_AboveInt32Max()
+		{
+			DicomDataSet ds = new DicomDataSet();
+			ds.Add(0x0004, 0x1400, "UL", 3000000000u);
+			Assert.Equal("3000000000", MasterDicomDictionary.GetAttrAsString(ds[0x0004, 0x1400]));
+		}
 	}
 }
