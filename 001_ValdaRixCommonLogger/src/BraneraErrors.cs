@@ -739,9 +739,9 @@ namespace ValdaRix.Common.Logger {
 	};// END string[] _warningText = new string [] {
 
 		/// <summary>
-		/// Returns the readable text for a warning code. Codes -1001 through -1346 map onto
-		/// _warningText in order. Any other value gets the generic "BRANERA error: &lt;code&gt;"
-		/// text, so this method never throws for an unknown code.
+		/// Returns the readable text for a warning code. WAR_SUCCESS (0) gives "Success!", and codes
+		/// -1001 through -1346 map onto _warningText in order. Any other value gets the generic
+		/// "BRANERA error: &lt;code&gt;" text, so this method never throws for an unknown code.
 		/// </summary>
 		public static string MessageForCode(int errorCode) {
 			// Default text for any code the table does not cover. It is overwritten below only
@@ -753,7 +753,7 @@ namespace ValdaRix.Common.Logger {
 			// context to a large positive position, which the upper bound rejects.
 			int wndx = (-1 * errorCode) + WAR_BASE_GENERAL;
 
-			if (wndx == 0) {
+			if (errorCode == WAR_SUCCESS) {
 				warningText = "Success!";
 			} else if (wndx > 0 && wndx <= _WarningTextCount) {
 				// Subtracts one because wndx is 1-based: -1001 reads _warningText[0]. The upper
