@@ -287,20 +287,28 @@ namespace JalroLia
                 markTime.WaitOne(_Options.WaitInterval);
                 #endregion // Launch viewer delay
             }
-            catch (Exception)
+            catch (Exception err)
             {
+                // Handed to DoLaunchViewerCompleted, which shows it on the UI thread.
+                e.Result = err;
             }
         }
 
         /// <summary>
-        /// Runs on the UI thread once DoLaunchViewer returns, whether or not the launch succeeded,
-        /// because DoLaunchViewer swallows its own exceptions. Hiding rather than closing lets the
-        /// same wait window be shown again for the next launch.
+        /// Runs on the UI thread once DoLaunchViewer returns, whether or not the launch succeeded;
+        /// DoLaunchViewer catches its own exceptions and passes a launch error in e.Result. Hiding
+        /// rather than closing lets the same wait window be shown again for the next launch.
         /// </summary>
         private void DoLaunchViewerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Get rid of the dialog
             _waitWindow.Hide();
+
+            // Tell the user the viewer could not be started
+            if (e.Result is Exception)
+            {
+                MessageBox.Show(((Exception)e.Result).Message, Title, MessageBoxButton.OK, MessageBoxImage.Warning);
+            }
 
             // Close the parent window
             if (_Options.ExitOnRunViewer)
