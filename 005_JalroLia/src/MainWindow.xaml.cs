@@ -285,6 +285,7 @@ namespace JalroLia
                 // up at least that long even when the viewer starts at once; the event is never
                 // set, so the wait always runs the full interval.
                 markTime.WaitOne(_Options.WaitInterval);
+                markTime.Close();
                 #endregion // Launch viewer delay
             }
             catch (Exception err)
