@@ -53,9 +53,8 @@ namespace JalroLia
             uint lResult = GetPrivateProfileString(sSection, sKey, sDefault, sRetVal, INI_BUFFER_SIZE, sFilename);
 
             sResult = sRetVal.ToString();
-            // Trim returns a new string and its result is discarded here, so surrounding spaces in
-            // the value are kept.
-            sResult.Trim();
+            // Surrounding spaces in the value, such as inside quotes, are removed.
+            sResult = sResult.Trim();
 
             return sResult;
         }
