@@ -499,8 +499,7 @@ namespace ValdaRix.Applications.SelraBex
 
 		/// <summary>
 		/// This returns an empty string when the XML holds no Study element. Otherwise it returns
-		/// the input string with non-matching Study text removed, where the removal starts from the
-		/// unmodified input each time.
+		/// the input string with the text of every non-matching Study removed.
 		/// </summary>
 		private string RemoveNonMatchingResults(string XMLString, string StudyInstanceUID)
 		{
@@ -522,7 +521,7 @@ namespace ValdaRix.Applications.SelraBex
 					if (!IsNodePartofStudy(studynodelist[i].OuterXml, StudyInstanceUID))
 					{
 						//This one is not for the current study so delete it
-						ret = XMLString.Remove(XMLString.IndexOf(studynodelist[i].OuterXml), studynodelist[i].OuterXml.Length);
+						ret = ret.Remove(ret.IndexOf(studynodelist[i].OuterXml), studynodelist[i].OuterXml.Length);
 					}	
 				}
 			}

@@ -673,7 +673,7 @@ namespace ValdaRix.Applications.SelraBex
                 MemoryStream WLXSDStream = new MemoryStream(StrToByteArray(Properties.Resources.WindowLevelPresetsSchema));
                 _WindowLevelPresets.ReadXmlSchema(WLXSDStream);
 
-                FileStream stream;
+                FileStream stream = null;
                 XmlTextReader textReader;
 
                 try
@@ -688,6 +688,8 @@ namespace ValdaRix.Applications.SelraBex
                 catch (Exception ex)
                 {
                     //probably file not found or policy imcompatible with the schema
+                    if (stream != null)
+                        stream.Close();
                     MemoryStream WLXMLStream = new MemoryStream(StrToByteArray(Properties.Resources.WindowLevelPresetsDefault));
                     textReader = new XmlTextReader(WLXMLStream);
                     _WindowLevelPresets.ReadXml(textReader);

@@ -749,7 +749,7 @@ namespace ValdaRix.Applications.SelraBex
                 l.Text = "BOTTOM";
                 l.StringFormat.Alignment = StringAlignment.Center;
                 l.StringFormat.LineAlignment = StringAlignment.Far;
-                l.Area = new RectangleF(0.4f, .59f, 0.1f, 0.4f);
+                l.Area = new RectangleF(0.4f, .59f, 0.2f, 0.4f);
                 break;
             }
         }
@@ -965,7 +965,7 @@ namespace ValdaRix.Applications.SelraBex
             }
             catch (Exception e)
             {
-                MessageBoxEx.Show(String.Format("Build Labels Exception: {0}", e.Message, "Error"));
+                MessageBoxEx.Show(String.Format("Build Labels Exception: {0}", e.Message), "Error");
             }
         }
 

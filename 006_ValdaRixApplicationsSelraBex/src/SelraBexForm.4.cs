@@ -224,9 +224,9 @@ namespace ValdaRix.Applications.SelraBex
                             // and half the rows along the column direction. Because the halves use
                             // integer division, 512 columns with 0.5 mm spacing move 256 × 0.5 =
                             // 128 mm along the row vector.
-                            PatientLTC[0] = start[0] + (nCol / 2) * spacing[0] * vRow[0] + (nRows / 2) * spacing[1] * vCol[0];
-                            PatientLTC[1] = start[1] + (nCol / 2) * spacing[0] * vRow[1] + (nRows / 2) * spacing[1] * vCol[1];
-                            PatientLTC[2] = start[2] + (nCol / 2) * spacing[0] * vRow[2] + (nRows / 2) * spacing[1] * vCol[2];
+                            PatientLTC[0] = start[0] + (nCol / 2) * spacing[1] * vRow[0] + (nRows / 2) * spacing[0] * vCol[0];
+                            PatientLTC[1] = start[1] + (nCol / 2) * spacing[1] * vRow[1] + (nRows / 2) * spacing[0] * vCol[1];
+                            PatientLTC[2] = start[2] + (nCol / 2) * spacing[1] * vRow[2] + (nRows / 2) * spacing[0] * vCol[2];
                             var zero = "";
                             int axis;
 
@@ -583,6 +583,8 @@ namespace ValdaRix.Applications.SelraBex
                     // inside this block.
                     if (indx > 0)
                     {
+                        // The table is filled afresh each time the labels are built.
+                        img.MitraLabelTable.Clear();
                         decodeLabels.GetLabels(img.DataSet, indx);
 
                         foreach (var mlab in decodeLabels.MitraLabels)
@@ -607,7 +609,7 @@ namespace ValdaRix.Applications.SelraBex
             {
                 // Any failure stops label building part way through. Labels added before the
                 // failure stay on the image, and a message box is shown.
-                MessageBoxEx.Show(string.Format("Build Labels Exception: {0}", e.Message, "Error"));
+                MessageBoxEx.Show(string.Format("Build Labels Exception: {0}", e.Message), "Error");
             }
         }
 

@@ -327,10 +327,9 @@ namespace ValdaRix.Applications.SelraBex
                     GetNextWindowLevel(img, true);
                 }
             }
-            else if (e.KeyCode == Keys.F3 && !e.Alt && !e.Control && !e.Shift)
+            else if (e.KeyCode == Keys.F3 && !e.Alt && !e.Shift)
             {
-                // The F3 to F10 branches are taken only with no modifier held, so presets fire on
-                // a bare key press.
+                // The F3 to F10 presets fire on a bare key press; Ctrl+F3 steps the sort method.
                 if ((e.Modifiers & Keys.Control) > 0)
                 {
                     var iSeries = img.SeriesTag;
