@@ -206,8 +206,6 @@ namespace ValdaRix.Dicom.Dictionary
             {
                 if (attr.Value != null)      // it is not too usefull, but it's may be better to avoid some erros when converting to string.
                 {
-                    attr.Value.GetType().ToString();
-
                     switch (vr)
                     {
                         case "AE":
@@ -287,7 +285,6 @@ namespace ValdaRix.Dicom.Dictionary
                         case "UN":
                             // These VRs rely on the value's own ToString, with no multi-value
                             // joining.
-                            retVal = "";
                             retVal = attr.Value.ToString();
                             break;
                         case "SS":

@@ -20,7 +20,8 @@ namespace ValdaRix.Dicom.Dictionary
             { "1.2.840.10008.5.1.4.1.1.4", "MRImageStorage" },
             { "1.2.840.10008.5.1.4.1.1.7", "SecondaryCaptureImageStorage" },
             { "1.2.840.10008.5.1.4.1.1.11.1", "GrayscaleSoftcopyPresentationStateStorage" },
-            { "1.2.840.10008.5.1.4.1.1.20", "NuclearMedicineImageStorage" },        };
+            { "1.2.840.10008.5.1.4.1.1.20", "NuclearMedicineImageStorage" },
+        };
 
         /// <summary>
         /// Transfer syntax UID -> transfer syntax name (PS3.6 Table A-1).
