@@ -30,8 +30,7 @@ namespace ValdaRix.Dicom.Objects.J2K.Factory
             // is never set, with no error raised.
             if (J2KCodec.IsLoaded)
             {
-                var p = new J2KCodecFactory();
-                CodecGlobal.RegisterCodec(p);
+                CodecGlobal.RegisterCodec(new J2KCodecFactory());
 
                 // Only reached after the factory has been registered.
                 if (retainMemory)
@@ -49,7 +48,7 @@ namespace ValdaRix.Dicom.Objects.J2K.Factory
                 case CodecOperation.Compress:
                 case CodecOperation.Decompress:
                     // Compression and decompression offer the same lossless and lossy pair.
-                    return new string[] { (string)DicomObjects.DicomUIDs.TransferSyntaxes.JPEG2000Lossless, (string)DicomObjects.DicomUIDs.TransferSyntaxes.JPEG2000Lossy };
+                    return new string[] { DicomObjects.DicomUIDs.TransferSyntaxes.JPEG2000Lossless, DicomObjects.DicomUIDs.TransferSyntaxes.JPEG2000Lossy };
                 default:
                     // Any other operation gets an empty array rather than null.
                     return new string[] { };
