@@ -84,14 +84,14 @@ namespace JalroLia
 
                 // The DotNet key wins over the plain key, and the built-in viewer path is used
                 // only when both are empty.
-                string sViewerCommand = PrivateProfile.GetINIString(sIniPath, "PacsCube", "ViewerCommandDotNet", "");
+                string sViewerCommand = PrivateProfile.GetINIString(sIniPath, INIOptions.INISectionName, INIOptions.ViewerCommandDotNet, "");
                 if (string.IsNullOrEmpty(sViewerCommand))
                 {
-                    sViewerCommand = PrivateProfile.GetINIString(sIniPath, "PacsCube", "ViewerCommand", "");
+                    sViewerCommand = PrivateProfile.GetINIString(sIniPath, INIOptions.INISectionName, INIOptions.ViewerCommand, "");
                 }
                 if (string.IsNullOrEmpty(sViewerCommand))
                 {
-                    sViewerCommand = @"SelraBex\SelraBex.exe";
+                    sViewerCommand = INIOptions.Defaults.ViewerCommandDotNet;
                 }
 
                 // separate viewer command from parameters
@@ -108,15 +108,15 @@ namespace JalroLia
                 }
                 sTemp = Path.Combine(this.CommandDir, this.ViewerCommand);
 
-                this.ViewerWorkingDir = PrivateProfile.GetINIString(sIniPath, "PacsCube", "ViewerWorkingDir", "");
+                this.ViewerWorkingDir = PrivateProfile.GetINIString(sIniPath, INIOptions.INISectionName, INIOptions.ViewerWorkingDir, "");
 
                 sViewerCommand = null;
                 returnStr = null;
 
-                sViewerCommand = PrivateProfile.GetINIString(sIniPath, "PacsCube", "ViewerCommand2DotNet", "");
+                sViewerCommand = PrivateProfile.GetINIString(sIniPath, INIOptions.INISectionName, INIOptions.ViewerCommand2DotNet, "");
                 if (string.IsNullOrEmpty(sViewerCommand))
                 {
-                    sViewerCommand = PrivateProfile.GetINIString(sIniPath, "PacsCube", "ViewerCommand2", "");
+                    sViewerCommand = PrivateProfile.GetINIString(sIniPath, INIOptions.INISectionName, INIOptions.ViewerCommand2, "");
                 }
 
                 // separate viewer command from parameters
@@ -132,9 +132,9 @@ namespace JalroLia
                 }
                 sTemp = Path.Combine(this.CommandDir, this.ViewerCommand2);
 
-                this.ViewerWorkingDir2 = PrivateProfile.GetINIString(sIniPath, "PacsCube", "ViewerWorkingDir2", "");
+                this.ViewerWorkingDir2 = PrivateProfile.GetINIString(sIniPath, INIOptions.INISectionName, INIOptions.ViewerWorkingDir2, "");
 
-                this.SplashPage = PrivateProfile.GetINIString(sIniPath, "PacsCube", "SplashPage", "");
+                this.SplashPage = PrivateProfile.GetINIString(sIniPath, INIOptions.INISectionName, INIOptions.SplashPage, "");
                 // magic detection
                 if (string.IsNullOrEmpty(this.SplashPage))
                 {
@@ -150,7 +150,7 @@ namespace JalroLia
                     this.SplashPage = Path.Combine(this.CommandDir, this.SplashPage);
                 }
 
-                this.ResultsPage = PrivateProfile.GetINIString(sIniPath, "PacsCube", "ResultsPage", "");
+                this.ResultsPage = PrivateProfile.GetINIString(sIniPath, INIOptions.INISectionName, INIOptions.ResultsPage, "");
                 // magic detection
                 if (string.IsNullOrEmpty(this.ResultsPage))
                 {
@@ -169,7 +169,7 @@ namespace JalroLia
 
                 // The setting is in seconds, default 10. Multiplying by 1000 gives milliseconds,
                 // so 10 becomes 10000; a value above about 2147483 overflows int.
-                this.WaitInterval = PrivateProfile.GetINIInteger(sIniPath, "PacsCube", "WaitInterval", 10);
+                this.WaitInterval = PrivateProfile.GetINIInteger(sIniPath, INIOptions.INISectionName, INIOptions.WaitInterval, 10);
 
                 // convert from seconds to milliseconds
                 this.WaitInterval = this.WaitInterval * 1000;
@@ -177,18 +177,18 @@ namespace JalroLia
                 bool bTemp = false;
 
                 // bTemp is only a required out target; whether the key was missing is not used.
-                this.ExitOnRunViewer = PrivateProfile.GetINIBool(sIniPath, "PacsCube", "ExitOnRunViewer", true, out bTemp); 
+                this.ExitOnRunViewer = PrivateProfile.GetINIBool(sIniPath, INIOptions.INISectionName, INIOptions.ExitOnRunViewer, true, out bTemp); 
                 
-                this.ViewerText = PrivateProfile.GetINIString(sIniPath, "PacsCube", "ViewerText", "View Images");
+                this.ViewerText = PrivateProfile.GetINIString(sIniPath, INIOptions.INISectionName, INIOptions.ViewerText, "View Images");
 
-                this.ViewerText2 = PrivateProfile.GetINIString(sIniPath, "PacsCube", "ViewerText2", "View Images (2)");
+                this.ViewerText2 = PrivateProfile.GetINIString(sIniPath, INIOptions.INISectionName, INIOptions.ViewerText2, "View Images (2)");
 
-                this.WindowTitle = PrivateProfile.GetINIString(sIniPath, "PacsCube", "WindowTitle", "Disc Start");
+                this.WindowTitle = PrivateProfile.GetINIString(sIniPath, INIOptions.INISectionName, INIOptions.WindowTitle, "Disc Start");
 
-                this.DisplayHTMLDocTitle = PrivateProfile.GetINIBool(sIniPath, "PacsCube", "DisplayHTMLDocTitle", true, out bTemp);
+                this.DisplayHTMLDocTitle = PrivateProfile.GetINIBool(sIniPath, INIOptions.INISectionName, INIOptions.DisplayHTMLDocTitle, true, out bTemp);
 
                 // Empty maps to Maximized through the fallback in GetWindowStateFromString.
-                string strShowWindow = PrivateProfile.GetINIString(sIniPath, "PacsCube", "ShowWindow", string.Empty);
+                string strShowWindow = PrivateProfile.GetINIString(sIniPath, INIOptions.INISectionName, INIOptions.ShowWindow, string.Empty);
                 this.ShowWindow = GetWindowStateFromString(strShowWindow);
 
                 // Empty when no readme.txt exists in this folder or any folder above it.
@@ -253,7 +253,7 @@ namespace JalroLia
                 // compose the path to the potential COMMAND.TXT
                 while (!bDetectionSuccess)
                 {
-                    fullPath = System.IO.Path.Combine(parentDir.FullName, "COMMAND.TXT");
+                    fullPath = System.IO.Path.Combine(parentDir.FullName, INIOptions.INIFileName);
                     if (!File.Exists(fullPath))
                     {
                         //go to parent dir
