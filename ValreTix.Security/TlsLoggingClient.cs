@@ -16,8 +16,8 @@ internal class TlsLoggingClient : DefaultTlsClient
 {
     private readonly TlsClientBouncyCastle m_client;
     private string m_hostName;
-    private bool ignoreCertDistinguishingname;
-    private bool IgnoreCertDates;
+    private bool ignoreCertDistinguishingName;
+    private bool ignoreCertDates;
 
     internal TlsLoggingClient(TlsClientBouncyCastle clientBouncyCastle, string hostName)
     {
@@ -59,10 +59,10 @@ internal class TlsLoggingClient : DefaultTlsClient
         base.NotifySelectedCipherSuite(selectedCipherSuite);
     }
 
-    public bool GetEnabled() { return ignoreCertDistinguishingname; }
-    public void SetEnabled(bool value) { ignoreCertDistinguishingname = value; }
-    public bool GetVerified() { return IgnoreCertDates; }
-    public void SetVerified(bool value) { IgnoreCertDates = value; }
+    public bool GetIgnoreCertDistinguishingName() { return ignoreCertDistinguishingName; }
+    public void SetIgnoreCertDistinguishingName(bool value) { ignoreCertDistinguishingName = value; }
+    public bool GetIgnoreCertDates() { return ignoreCertDates; }
+    public void SetIgnoreCertDates(bool value) { ignoreCertDates = value; }
 }
 
 internal static class CertificateDescriber

@@ -41,7 +41,7 @@ internal class HttpBodyStream:Stream
 	
 	public override int Read(byte[] buffer, int offset, int count)
 	{
-		int i1 = count;
+		int requested = count;
 		while(count>0)
 		{
 			switch(this.mode)
@@ -136,10 +136,10 @@ internal class HttpBodyStream:Stream
 					this.mode = BodyMode.ReadContentLength;
 					break;
 				case BodyMode.Closed:
-					return i1-count;
+					return requested-count;
 			}
 		}
-		return i1;
+		return requested;
 	}
 	
 	public override bool CanRead {

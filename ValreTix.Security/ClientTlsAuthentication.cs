@@ -105,10 +105,10 @@ internal class ClientTlsAuthentication : TlsAuthentication
     /// <returns>Returns client credentials.</returns>
     public TlsCredentials GetClientCredentials(CertificateRequest certificateRequest)
     {
-        Certificate certificate1 = tlsClient.ClientCertificate;
+        Certificate certificate = tlsClient.ClientCertificate;
         Logger.Log("Credentials Sent:");
-        Logger.Log(CertificateDescriber.DescribeChain(certificate1));
-        return new DefaultTlsSignerCredentials(this.context, certificate1, tlsClient.ClientPrivateKey);
+        Logger.Log(CertificateDescriber.DescribeChain(certificate));
+        return new DefaultTlsSignerCredentials(this.context, certificate, tlsClient.ClientPrivateKey);
     }
     
 	#endregion
