@@ -65,7 +65,7 @@ static class Driver {
 		{
 			string repo = Repo();
 			string disc = Path.Combine(Path.GetTempPath(), "selrabex-" + Path.GetRandomFileName());
-			string bin = Path.Combine(repo, "006_ValdaRixApplicationsSelraBex", "bin", "Debug", "net48");
+			string bin = Path.Combine(repo, "ValdaRix.Applications.SelraBex", "bin", "Debug", "net48");
 			Copy(Path.Combine(repo, "tests", "disc-encrypted"), disc);
 			Copy(bin, disc);
 			try
