@@ -213,16 +213,16 @@ namespace ValdaRix.Applications.SelraBex
                               // Reached only for elements in the block the marker reserves. For
                               // example, marker element 0x0010 reserves 0x1000 to 0x10FF, and
                               // 0x1005 / 256 is 0x10.
-                              DicomAttribute napkin = ds[inext];
+                              DicomAttribute markupAttr = ds[inext];
 
                               List<string> MitraLines;
                               // UN and OB values are decoded from raw bytes as one UTF-8 string,
                               // giving one pair. Any other VR is read as a string list with one
                               // pair per value.
-                              if (napkin.VR == "UN" || napkin.VR == "OB")
+                              if (markupAttr.VR == "UN" || markupAttr.VR == "OB")
                               {
-                                 byte[] markuporthod = (byte[])(object)napkin.RawData;
-                                 string text = Encoding.UTF8.GetString(markuporthod);
+                                 byte[] markupBytes = markupAttr.RawData;
+                                 string text = Encoding.UTF8.GetString(markupBytes);
                                  // only one label if is a UN, look to other type for multiple
                                  Pair<string, string> md = new Pair<string,string>(pMitraObjectAttr.Value.ToString(),text);
                                  // The key is the marker's own value, so all pairs from one block
@@ -233,7 +233,7 @@ namespace ValdaRix.Applications.SelraBex
                               {
                                  // The cast requires Value to enumerate strings; anything else
                                  // throws and ends the scan.
-                                 MitraLines = new List<string>((IEnumerable<string>)napkin.Value);
+                                 MitraLines = new List<string>((IEnumerable<string>)markupAttr.Value);
                                  foreach(string text in MitraLines)
                                  {
                                     Pair<string, string> md = new Pair<string,string>(pMitraObjectAttr.Value.ToString(),text);
@@ -293,26 +293,26 @@ namespace ValdaRix.Applications.SelraBex
                            if (ds[inext].Element/256 == pMitraObjectAttr.Element)
                            {
                               // Uses the same reserved-block test as GetOtherLabels.
-                              DicomAttribute napkin = ds[inext];
+                              DicomAttribute markupAttr = ds[inext];
 
-                              string markuporthod = "";
+                              string markupText = "";
                               List<string> MitraLines;
                               // UN and OB are decoded from raw bytes, as in GetOtherLabels; every
                               // other VR is read as a string list.
-                              if (napkin.VR == "UN" || napkin.VR == "OB")
+                              if (markupAttr.VR == "UN" || markupAttr.VR == "OB")
                               {
-                                 byte[] markup = (byte[])(object)napkin.RawData;
-                                 markuporthod = Encoding.UTF8.GetString(markup);
+                                 byte[] markup = markupAttr.RawData;
+                                 markupText = Encoding.UTF8.GetString(markup);
                               }
                               else
                               {
-                                 MitraLines = new List<string>((IEnumerable<string>)napkin.Value);
+                                 MitraLines = new List<string>((IEnumerable<string>)markupAttr.Value);
                                  // Only the first value is parsed. An empty list throws, and the
                                  // exception is logged below.
-                                 markuporthod = MitraLines[0];
+                                 markupText = MitraLines[0];
                               }
 
-                              XmlTextReader textReader = new XmlTextReader(new StringReader(markuporthod));
+                              XmlTextReader textReader = new XmlTextReader(new StringReader(markupText));
                               // DTDs are skipped and no resolver is set, so the markup cannot pull
                               // in external files or DTD entity declarations.
                               textReader.DtdProcessing = DtdProcessing.Ignore;
@@ -405,9 +405,9 @@ namespace ValdaRix.Applications.SelraBex
         Pts[0] = new PointF(startX, startY);
         Pts[1] = new PointF(endX, endY);
 
-        float angle = ((float)(0.5));
-        double dx = Math.Sqrt((double)((endX - startX) * (endX - startX) +
-                                       (endY - startY) * (endY - startY)));
+        float angle = 0.5f;
+        double dx = Math.Sqrt((endX - startX) * (endX - startX) +
+                                       (endY - startY) * (endY - startY));
         double t = dx * .25;
 
         startx = (float)(rout.Left - (((endX - startX) * Math.Cos(angle) - (endY - startY) * Math.Sin(angle)) * t) / dx);
@@ -422,11 +422,11 @@ namespace ValdaRix.Applications.SelraBex
         // The tip is repeated so the path returns to it before drawing the second barb.
         Pts[3] = Pts[1];
 
-        alabel.AddPoint((float)Pts[0].X, (float)Pts[0].Y);
-        alabel.AddPoint((float)Pts[1].X, (float)Pts[1].Y);
-        alabel.AddPoint((float)Pts[2].X, (float)Pts[2].Y);
-        alabel.AddPoint((float)Pts[3].X, (float)Pts[3].Y);
-        alabel.AddPoint((float)Pts[4].X, (float)Pts[4].Y);
+        alabel.AddPoint(Pts[0].X, Pts[0].Y);
+        alabel.AddPoint(Pts[1].X, Pts[1].Y);
+        alabel.AddPoint(Pts[2].X, Pts[2].Y);
+        alabel.AddPoint(Pts[3].X, Pts[3].Y);
+        alabel.AddPoint(Pts[4].X, Pts[4].Y);
      }
 
      /// <summary>
@@ -453,7 +453,7 @@ namespace ValdaRix.Applications.SelraBex
            label.Top = ((MitraArrowLabel)LabelDefinition).end.Y;
 
            // line specific points: the end of the arrow (origin for the area)
-           label.AddPoint((float)label.Left, (float)label.Top);
+           label.AddPoint(label.Left, label.Top);
 
            // when you draw a label, you must specify the Area and the points list
            RectangleF Area = RectangleF.FromLTRB(((MitraArrowLabel)LabelDefinition).end.X, ((MitraArrowLabel)LabelDefinition).end.Y, ((MitraArrowLabel)LabelDefinition).start.X, ((MitraArrowLabel)LabelDefinition).start.Y);

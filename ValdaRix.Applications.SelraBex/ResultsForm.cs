@@ -114,8 +114,8 @@ namespace ValdaRix.Applications.SelraBex
             tabControlPanel2.TabItem = tabItem1;
 
             BrowserItem tabitem = new BrowserItem();
-            tabitem.TabControlPanel = (TabControlPanel)tabControlPanel2;
-            tabitem.TabItem = (TabItem)tabItem1;
+            tabitem.TabControlPanel = tabControlPanel2;
+            tabitem.TabItem = tabItem1;
 
             ItemList.Add(tabitem);
 		}
@@ -640,8 +640,8 @@ namespace ValdaRix.Applications.SelraBex
             tabControlPanel2.TabItem = tabItem1;
 
             BrowserItem tabitem = new BrowserItem();
-            tabitem.TabControlPanel = (TabControlPanel)tabControlPanel2;
-            tabitem.TabItem = (TabItem)tabItem1;
+            tabitem.TabControlPanel = tabControlPanel2;
+            tabitem.TabItem = tabItem1;
 
             ItemList.Add(tabitem);
         }

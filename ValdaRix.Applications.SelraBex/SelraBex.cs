@@ -182,7 +182,7 @@ namespace ValdaRix.Applications.SelraBex
         {
             for (int i = 0; i < this._sortIndexCollection.Count; i++)
             {
-                if (idx == (int)this._sortIndexCollection[i])
+                if (idx == this._sortIndexCollection[i])
                 {
                     return i;
                 }
@@ -406,8 +406,8 @@ namespace ValdaRix.Applications.SelraBex
 
             // Convert.ToSingle parses with the current culture, so the decimal separator of the
             // running system applies to the DICOM text.
-            float ZPosition = (float)Convert.ToSingle(sliceLocZ[0]);
-            float QPosition = (float)Convert.ToSingle(sliceLocQ[0]);
+            float ZPosition = Convert.ToSingle(sliceLocZ[0]);
+            float QPosition = Convert.ToSingle(sliceLocQ[0]);
 
             return (ZPosition.CompareTo(QPosition));
 
@@ -427,8 +427,8 @@ namespace ValdaRix.Applications.SelraBex
             string[] sliceLocZ = z[0x0020, 0x0032].Value as string[];
             string[] sliceLocQ = q[0x0020, 0x0032].Value as string[];
 
-            float ZPosition = (float)Convert.ToSingle(sliceLocZ[1]);
-            float QPosition = (float)Convert.ToSingle(sliceLocQ[1]);
+            float ZPosition = Convert.ToSingle(sliceLocZ[1]);
+            float QPosition = Convert.ToSingle(sliceLocQ[1]);
 
             return (ZPosition.CompareTo(QPosition));
 
@@ -449,8 +449,8 @@ namespace ValdaRix.Applications.SelraBex
             string[] sliceLocZ = z[0x0020, 0x0032].Value as string[];
             string[] sliceLocQ = q[0x0020, 0x0032].Value as string[];
 
-            float ZPosition = (float)Convert.ToSingle(sliceLocZ[2]);
-            float QPosition = (float)Convert.ToSingle(sliceLocQ[2]);
+            float ZPosition = Convert.ToSingle(sliceLocZ[2]);
+            float QPosition = Convert.ToSingle(sliceLocQ[2]);
 
             return (ZPosition.CompareTo(QPosition));
 

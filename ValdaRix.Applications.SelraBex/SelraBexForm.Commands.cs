@@ -99,7 +99,7 @@ namespace ValdaRix.Applications.SelraBex
                 // Element (0002,0010) of the meta group is the Transfer Syntax UID. It is looked
                 // up to get a readable name.
                 String transferSyntax = MasterDicomDictionary.GetInstance().GetTransferSyntax(
-                   dicomViewer1.Images[_currindex].DataSet.Command[2, 16].Value.ToString());
+                   dicomViewer1.Images[_currindex].DataSet.Command[0x0002, 0x0010].Value.ToString());
                 OutString.AppendFormat("{0} {1}{2}", "\r\n# Dicom-File-Format\r\n\r\n"
                     + "# Dicom-Meta-Information-Header\r\n" +
                     "# Used TransferSyntax:", transferSyntax, "\r\n");
@@ -111,7 +111,7 @@ namespace ValdaRix.Applications.SelraBex
                 {
                     // Study Date (0008,0020) is read as a DateTime for the dialog title; without one
                     // the title shows no date.
-                    DateTime? StudyDate = dicomViewer1.Images[_currindex][8, 32].Value as DateTime?;
+                    DateTime? StudyDate = dicomViewer1.Images[_currindex][0x0008, 0x0020].Value as DateTime?;
                     DicomDumpForm dlg = new DicomDumpForm(OutString);
                     dlg.SetHeaderTitle = String.Format("{0} - {1}", ((DCSDicomImage)dicomViewer1.Images[_currindex]).FormattedName,
                                                                     StudyDate?.ToLongDateString());
@@ -139,7 +139,7 @@ namespace ValdaRix.Applications.SelraBex
 
             if (zmform.DialogResult == DialogResult.OK)
             {
-                _zoomFactor = ((ZoomFactorForm)zmform).ZoomFactor;
+                _zoomFactor = zmform.ZoomFactor;
             }
         }
 
@@ -726,11 +726,11 @@ namespace ValdaRix.Applications.SelraBex
                         if (img[0x0028, 0x0101].ExistsWithValue)
                         {
                             double pow = Convert.ToDouble(img[0x0028, 0x0101].ToString());
-                            ((DCSDicomImage)img).LevelShiftRange =
+                            img.LevelShiftRange =
                                 (float)(Math.Pow(2, pow) / 2.0);
                         }
                         else
-                            ((DCSDicomImage)img).LevelShiftRange = 128;
+                            img.LevelShiftRange = 128;
                     }
 
                     // Writes the 0-based index back as the 1-based value that DicomObjects
@@ -755,7 +755,7 @@ namespace ValdaRix.Applications.SelraBex
                     if (allowReset)
                     {
                         img.WindowLevelInUse = 0;
-                        img.VoiLUT = (short)1;
+                        img.VoiLUT = 1;
                         _VoiLutInUse = 0;
 
                         DicomLabel WindowLevelLabel = img.WindowLevelLabel;
@@ -777,11 +777,11 @@ namespace ValdaRix.Applications.SelraBex
                             if (img[0x0028, 0x0101].ExistsWithValue)
                             {
                                 double pow = Convert.ToDouble(img[0x0028, 0x0101].ToString());
-                                ((DCSDicomImage)img).LevelShiftRange =
+                                img.LevelShiftRange =
                                     (float)(Math.Pow(2, pow) / 2.0);
                             }
                             else
-                                ((DCSDicomImage)img).LevelShiftRange = 128;
+                                img.LevelShiftRange = 128;
                         }
 
                         img.LevelShift = 0.0f;
@@ -799,7 +799,7 @@ namespace ValdaRix.Applications.SelraBex
                 // and only if the image has at least one table.
                 if ((allowReset) && (img.VOILutTable.Count > 0))
                 {
-                    img.VoiLUT = (short)1;
+                    img.VoiLUT = 1;
                     Int16 _VoiLutInUse = 0;
 
                     DicomLabel WindowLevelLabel = img.WindowLevelLabel;
@@ -821,11 +821,11 @@ namespace ValdaRix.Applications.SelraBex
                         if (img[0x0028, 0x0101].ExistsWithValue)
                         {
                             double pow = Convert.ToDouble(img[0x0028, 0x0101].ToString());
-                            ((DCSDicomImage)img).LevelShiftRange =
+                            img.LevelShiftRange =
                                 (float)(Math.Pow(2, pow) / 2.0);
                         }
                         else
-                            ((DCSDicomImage)img).LevelShiftRange = 128;
+                            img.LevelShiftRange = 128;
                     }
 
                     img.LevelShift = 0.0f;

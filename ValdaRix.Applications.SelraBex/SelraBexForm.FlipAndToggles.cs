@@ -47,18 +47,18 @@ namespace ValdaRix.Applications.SelraBex
                 {
                     var area = currimg.Area;
                     
-                    Size ThumbsCropSize = GetSizeFromArea(area);
-                    Matrix lkp = currimg.Matrix(ThumbsCropSize);
+                    Size areaSize = GetSizeFromArea(area);
+                    Matrix areaMatrix = currimg.Matrix(areaSize);
 
                     // Labels is locked because PresentationStateToCurrent can rewrite the image's
                     // labels while other code iterates them.
                     lock (currimg.Labels)
                     {
-                        currimg.PresentationStateToCurrent(lkp, PresentationStateFeatures.SoftcopyVoiceLutApplied | PresentationStateFeatures.ImageOrientation);
+                        currimg.PresentationStateToCurrent(areaMatrix, PresentationStateFeatures.SoftcopyVoiceLutApplied | PresentationStateFeatures.ImageOrientation);
                     }
                     // The matrix is read again after the conversion. Zoom and scroll are derived
                     // from the new transform, not from the matrix captured before it.
-                    Matrix _matrix = currimg.Matrix(ThumbsCropSize);
+                    Matrix _matrix = currimg.Matrix(areaSize);
                     currimg.Zoom = DicomGlobal.Zoom(_matrix);
                     currimg.Scroll = GetScroll(currimg);
 
@@ -179,15 +179,15 @@ namespace ValdaRix.Applications.SelraBex
             {
                 var area = currimg.Area;
 
-                Size ThumbsCropSize = GetSizeFromArea(area);
-                Matrix lkp = currimg.Matrix(ThumbsCropSize);
+                Size areaSize = GetSizeFromArea(area);
+                Matrix areaMatrix = currimg.Matrix(areaSize);
 
                 lock (currimg.Labels)
                 {
-                    currimg.PresentationStateToCurrent(lkp, PresentationStateFeatures.SoftcopyVoiceLutApplied | PresentationStateFeatures.ImageOrientation);
+                    currimg.PresentationStateToCurrent(areaMatrix, PresentationStateFeatures.SoftcopyVoiceLutApplied | PresentationStateFeatures.ImageOrientation);
                 }
                 
-                Matrix _matrix = currimg.Matrix(ThumbsCropSize);
+                Matrix _matrix = currimg.Matrix(areaSize);
                 currimg.Zoom = DicomGlobal.Zoom(_matrix);
                 currimg.Scroll = GetScroll(currimg);
 
@@ -282,7 +282,7 @@ namespace ValdaRix.Applications.SelraBex
                 StringBuilder sb = new StringBuilder(256);
                 // Tag (0002,0010) is the Transfer Syntax UID of the meta header. Its value is
                 // resolved to a name through the dictionary.
-                String transferSyntax = MasterDicomDictionary.GetInstance().GetTransferSyntax(((object)dicomViewer1.Images[_currindex].DataSet.Command[0x0002, 0x0010].Value).ToString());
+                String transferSyntax = MasterDicomDictionary.GetInstance().GetTransferSyntax(dicomViewer1.Images[_currindex].DataSet.Command[0x0002, 0x0010].Value.ToString());
                 sb.AppendFormat(
 
                     "{0} {1}\r\n", 
@@ -295,10 +295,10 @@ namespace ValdaRix.Applications.SelraBex
                 {
                     // Tag (0008,0020) is read as a DateTime. An image without this element, or
                     // with an empty one, shows no date.
-                    DateTime? seriesDate = dicomViewer1.Images[_currindex][0x0008, 0x0020].Value as DateTime?;
-                    DicomDumpForm o = new DicomDumpForm(sb);
-                    o.SetHeaderTitle = string.Format("{0} - {1}", (dicomViewer1.Images[_currindex] as DCSDicomImage).FormattedName,seriesDate?.ToLongDateString());
-                    o.ShowDialog();
+                    DateTime? studyDate = dicomViewer1.Images[_currindex][0x0008, 0x0020].Value as DateTime?;
+                    DicomDumpForm dlg = new DicomDumpForm(sb);
+                    dlg.SetHeaderTitle = string.Format("{0} - {1}", (dicomViewer1.Images[_currindex] as DCSDicomImage).FormattedName,studyDate?.ToLongDateString());
+                    dlg.ShowDialog();
                 }
             }
         }
@@ -518,7 +518,7 @@ namespace ValdaRix.Applications.SelraBex
             if (img.PresentationState != null)
             {
                 int index = dicomViewer1.Images.IndexOf(img);
-                dicomViewer1.Images[index] = (DicomImage)img.ImageReset();
+                dicomViewer1.Images[index] = img.ImageReset();
                 DCSDicomImage img2 = (DCSDicomImage)dicomViewer1.Images[index];
                 img2.PresentationState = null;
                 img2.PresentationStateApplied = null;
@@ -544,7 +544,7 @@ namespace ValdaRix.Applications.SelraBex
                 DCSDicomImage img = (DCSDicomImage)dicomViewer1.Images[i + snode.SeriesPos];
                 if (img.PresentationState != null)
                 {
-                    dicomViewer1.Images[i + snode.SeriesPos] = (DicomImage)img.ImageReset();
+                    dicomViewer1.Images[i + snode.SeriesPos] = img.ImageReset();
                     DCSDicomImage img2 = (DCSDicomImage)dicomViewer1.Images[i + snode.SeriesPos];
                     img2.PresentationState = null;
                     img2.PresentationStateApplied = null;

@@ -34,20 +34,20 @@ namespace ValdaRix.Applications.SelraBex
                 mmlabel.Text = "";
 
                 if (img.DataSet[Keyword.KVP].ExistsWithValue)
-                    mmlabel.Text += $"{"[(0018,0060)/N01]"} kV\r\n";
+                    mmlabel.Text += "[(0018,0060)/N01] kV\r\n";
 
                 if (img.DataSet[Keyword.XRayTubeCurrent].ExistsWithValue)
                 {
-                    var mAs = Convert.ToSingle(MasterDicomDictionary.GetAttrAsString(img[24, 4433]));
+                    var mAs = Convert.ToSingle(MasterDicomDictionary.GetAttrAsString(img[0x0018, 0x1151]));
                     mmlabel.Text += $"{mAs.ToString("N01")} mA\r\n";
                 }
 
                 if (img.DataSet[Keyword.EchoTrainLength].ExistsWithValue)
-                    mmlabel.Text += $"ETL:  {"[(0018,0091)/N01]"}\r\n";
+                    mmlabel.Text += "ETL:  [(0018,0091)/N01]\r\n";
                 if (img.DataSet[Keyword.RepetitionTime].ExistsWithValue)
-                    mmlabel.Text += $"TR:  {"[(0018,0080)/N01]"}\r\n";
+                    mmlabel.Text += "TR:  [(0018,0080)/N01]\r\n";
                 if (img.DataSet[Keyword.EchoTime].ExistsWithValue)
-                    mmlabel.Text += $"TE:  {"[(0018,0081)/N01]"}\r\n";
+                    mmlabel.Text += "TE:  [(0018,0081)/N01]\r\n";
                 if (img.DataSet[Keyword.SliceThickness].ExistsWithValue)
                 {
                     var s = img.SeriesTag;
@@ -55,11 +55,11 @@ namespace ValdaRix.Applications.SelraBex
                     // thickness is shown.
                     if (float.IsNaN(s.interslice_gap))
                     {
-                        mmlabel.Text += $"{"[(0018,0050)/N01]"}thk\r\n";
+                        mmlabel.Text += "[(0018,0050)/N01]thk\r\n";
                     }
                     else
                     {
-                        mmlabel.Text += $"{"[(0018,0050)/N01]"}thk/{s.interslice_gap.ToString("N01")}sp\r\n";
+                        mmlabel.Text += $"[(0018,0050)/N01]thk/{s.interslice_gap.ToString("N01")}sp\r\n";
                     }
                 }
 
@@ -81,12 +81,12 @@ namespace ValdaRix.Applications.SelraBex
 
                 if (img.DataSet[Keyword.TableSpeed].ExistsWithValue)
                 {
-                    mmlabel.Text += $"TS: {"[(0018,9309)/N02]"}\r\n";
+                    mmlabel.Text += "TS: [(0018,9309)/N02]\r\n";
                 }
 
                 if (img.DataSet[Keyword.SpiralPitchFactor].ExistsWithValue)
                 {
-                    mmlabel.Text += $"SPR: {"[(0018,9311)/N02]"}\r\n";
+                    mmlabel.Text += "SPR: [(0018,9311)/N02]\r\n";
                 }
 
                 // Areas are fractions of the image size (x, y, width, height). This block sits on
@@ -142,12 +142,12 @@ namespace ValdaRix.Applications.SelraBex
                 {
                     if (img.DataSet[Keyword.Manufacturer].ExistsWithValue)
                     {
-                        fontlabel.Text += $"{"[(0008,1090)]"}\r\n";
+                        fontlabel.Text += "[(0008,1090)]\r\n";
                     }
                 }
 
                 if (img.DataSet[Keyword.StudyID].ExistsWithValue)
-                    fontlabel.Text += $"Ex: {"[(0020,0010)]"}\r\n";
+                    fontlabel.Text += "Ex: [(0020,0010)]\r\n";
 
                 if (img.DataSet.SeriesDescription != "")
                 {
@@ -158,28 +158,28 @@ namespace ValdaRix.Applications.SelraBex
                         if (img.GSPresentationStates.Count > 1)
                             fontlabel.Text += $"**GSPS ({img.CurrentPresentationState + 1} of {img.GSPresentationStates.Count})**\r\n";
                         else
-                            fontlabel.Text += $"GSPS\r\n";
-                        fontlabel.Text += $"{"[SeriesDescription]"}\r\n";
+                            fontlabel.Text += "GSPS\r\n";
+                        fontlabel.Text += "[SeriesDescription]\r\n";
                     }
                     else
                     {
-                        fontlabel.Text += $"{"[SeriesDescription]"}\r\n";
+                        fontlabel.Text += "[SeriesDescription]\r\n";
                     }
                 }
                 else
                 {
                     if (img.PresentationStateApplied != null)
-                        fontlabel.Text += $"GSPS: {"[SeriesDescription]"}\r\n";
+                        fontlabel.Text += "GSPS: [SeriesDescription]\r\n";
                 }
 
                 if (img.DataSet[Keyword.ContrastBolusAgent].ExistsWithValue)
-                    fontlabel.Text += $"C:{"[(0018,0010)]"}\r\n";
+                    fontlabel.Text += "C:[(0018,0010)]\r\n";
 
                 if (img.DataSet[Keyword.SeriesNumber].ExistsWithValue)
-                    fontlabel.Text += $"Se: {"[(0020,0011)]"}/{_seriesCollection.Count}\r\n";
+                    fontlabel.Text += $"Se: [(0020,0011)]/{_seriesCollection.Count}\r\n";
 
                 if (img.DataSet[Keyword.InstanceNumber].ExistsWithValue)
-                    fontlabel.Text += $"Im: {"[(0020,0013)]"} ({(img.SeriesTag.SortMethod.ToString())})\r\n";
+                    fontlabel.Text += $"Im: [(0020,0013)] ({img.SeriesTag.SortMethod.ToString()})\r\n";
 
                 if (img.DataSet.SOPClass != DicomUIDs.SOPClasses.SecondaryCapture)
                 {
@@ -216,8 +216,7 @@ namespace ValdaRix.Applications.SelraBex
                                 Convert.ToDouble(ori[5]));
                             var position = (string[])img.DataSet[Keyword.ImagePositionPatient].Value;
                             var start = new Vector3(Convert.ToDouble(position[0]), Convert.ToDouble(position[1]), Convert.ToDouble(position[2]));
-                            var normal = new Vector3();
-                            normal = Vector3.CrossProduct(vRow, vCol);
+                            var normal = Vector3.CrossProduct(vRow, vCol);
                             var PatientLTC = new double[3];
                             // This is the patient coordinate of the image centre. It is the
                             // first-pixel position plus half the columns along the row direction
@@ -306,20 +305,20 @@ namespace ValdaRix.Applications.SelraBex
 
 
                     if (img.DataSet[Keyword.ImageLaterality].ExistsWithValue)
-                        fontlabel.Text += $"Lat: {"[(0020,0062)]"}\r\n";
+                        fontlabel.Text += "Lat: [(0020,0062)]\r\n";
 
                     if (img.DataSet[Keyword.PatientPosition].ExistsWithValue)
-                        fontlabel.Text += $"Pos: {"[(0018,5101)]"}\r\n";
+                        fontlabel.Text += "Pos: [(0018,5101)]\r\n";
                 }
 
                 // Frame lines appear only for multi-frame images.
                 if (img.FrameCount > 1)
                 {
                     fontlabel.Text += "(Cine)\r\n";
-                    fontlabel.Text += $"Fr: {"[Frame]"}/{"[FrameCount]"}\r\n";
+                    fontlabel.Text += "Fr: [Frame]/[FrameCount]\r\n";
                 }
 
-                fontlabel.Text += $"\r\nMag: {"[$Mag/G2]" + "\r\n([MagnificationMode])\r\n"}";
+                fontlabel.Text += "\r\nMag: [$Mag/G2]\r\n([MagnificationMode])\r\n";
 
 
                 //add the FOV display
@@ -366,10 +365,10 @@ namespace ValdaRix.Applications.SelraBex
                 topRightLabel.Text = "";
 
                 if (img.DataSet[Keyword.InstitutionName].ExistsWithValue)
-                    topRightLabel.Text += $"{"[(0008,0080)]"}\r\n";
+                    topRightLabel.Text += "[(0008,0080)]\r\n";
 
                 if (img.DataSet[Keyword.InstitutionAddress].ExistsWithValue)
-                    topRightLabel.Text += $"{"[(0008,0081)]"}\r\n";
+                    topRightLabel.Text += "[(0008,0081)]\r\n";
 
                 if (img.DataSet[Keyword.StationName].ExistsWithValue)
                     topRightLabel.Text += $"Station: {img[0x0008, 0x1010].Value}\r\n";
@@ -393,7 +392,7 @@ namespace ValdaRix.Applications.SelraBex
                     }
                     else
                     {
-                        topRightLabel.Text += $"{"[(0008,1070)]"}\r\n";
+                        topRightLabel.Text += "[(0008,1070)]\r\n";
                     }
                 }
 
@@ -415,13 +414,13 @@ namespace ValdaRix.Applications.SelraBex
                 }
 
                 if (img.DataSet[Keyword.PatientSex].ExistsWithValue)
-                    topRightLabel.Text += $"{"[Sex]"} \r\n";
+                    topRightLabel.Text += "[Sex] \r\n";
 
                 if (img.DataSet[Keyword.PatientID].ExistsWithValue)
-                    topRightLabel.Text += $"{"[PatientID]"}\r\n";
+                    topRightLabel.Text += "[PatientID]\r\n";
 
                 if (img.DataSet[Keyword.AccessionNumber].ExistsWithValue)
-                    topRightLabel.Text += $"Acc: {"[(0008,0050)]"}\r\n";
+                    topRightLabel.Text += "Acc: [(0008,0050)]\r\n";
                 else
                     topRightLabel.Text += "Acc:\r\n";
 
@@ -440,9 +439,9 @@ namespace ValdaRix.Applications.SelraBex
                 // Acquisition time is preferred. Content time is used only when acquisition time
                 // is missing.
                 if (img.DataSet[Keyword.AcquisitionTime].ExistsWithValue)
-                    topRightLabel.Text += $"Acq Tm: {"[(0008,0032)]"}\r\n\r\n";
+                    topRightLabel.Text += "Acq Tm: [(0008,0032)]\r\n\r\n";
                 else if (img.DataSet[Keyword.ContentTime].ExistsWithValue)
-                    topRightLabel.Text += $"Img Tm: {"[(0008,0033)]"}\r\n\r\n";
+                    topRightLabel.Text += "Img Tm: [(0008,0033)]\r\n\r\n";
 
                 // Show SC type (as installed)
                 topRightLabel.Text += GetModalityRowColDisplay(img) + "\r\n";
@@ -452,13 +451,13 @@ namespace ValdaRix.Applications.SelraBex
                 if (img.DataSet.SOPClass != DicomUIDs.SOPClasses.SecondaryCapture)
                     if (img.DataSet[Keyword.ConvolutionKernel].ExistsWithValue)
                     {
-                        var rgStrOrientation = img.DataSet[Keyword.ConvolutionKernel].Value as string[] ?? new[] { img.DataSet[Keyword.ConvolutionKernel].Value.ToString() };
+                        var rgStrKernel = img.DataSet[Keyword.ConvolutionKernel].Value as string[] ?? new[] { img.DataSet[Keyword.ConvolutionKernel].Value.ToString() };
                         // Multiple kernel values are rejoined with a backslash, which is the DICOM
                         // multi-value separator.
-                        for (var i = 0; i < rgStrOrientation.Length; i++)
+                        for (var i = 0; i < rgStrKernel.Length; i++)
                         {
-                            topRightLabel.Text += rgStrOrientation[i];
-                            if (i + 1 < rgStrOrientation.Length) topRightLabel.Text += "\\";
+                            topRightLabel.Text += rgStrKernel[i];
+                            if (i + 1 < rgStrKernel.Length) topRightLabel.Text += "\\";
                         }
 
                         topRightLabel.Text += "\r\n";
@@ -490,7 +489,7 @@ namespace ValdaRix.Applications.SelraBex
                     else
                     {
                         LabelBox.Text =
-                            $"{img.VOILutTable[0]}  W: {"[WidthMultiplier/N02]"} L: {"[LevelShift/N02]"}";
+                            $"{img.VOILutTable[0]}  W: [WidthMultiplier/N02] L: [LevelShift/N02]";
                     }
 
                     if (img.DataSet[Keyword.BitsStored].ExistsWithValue)
@@ -537,11 +536,11 @@ namespace ValdaRix.Applications.SelraBex
                     nvoi = ParseWindowLevel(img);
                     if (nvoi > 1)
                     {
-                        LabelBox.Text = $"1 of {nvoi}:  W: {"[Width]"} L: {"[Level]"}";
+                        LabelBox.Text = $"1 of {nvoi}:  W: [Width] L: [Level]";
                     }
                     else
                     {
-                        LabelBox.Text = $"W: {"[Width]"} L: {"[Level]"}";
+                        LabelBox.Text = "W: [Width] L: [Level]";
                     }
 
                     // Use Window/Level instead of VOILutTable
@@ -637,13 +636,13 @@ namespace ValdaRix.Applications.SelraBex
                 {
                     var rgStrOrientation = img0.DataSet[Keyword.ImageOrientationPatient].Value as string[];
                     var vRow = new Media3D.Vector3D(
-                        (double)float.Parse(rgStrOrientation[0]),
-                        (double)float.Parse(rgStrOrientation[1]),
-                        (double)float.Parse(rgStrOrientation[2]));
+                        float.Parse(rgStrOrientation[0]),
+                        float.Parse(rgStrOrientation[1]),
+                        float.Parse(rgStrOrientation[2]));
                     var vCol = new Media3D.Vector3D(
-                        (double)float.Parse(rgStrOrientation[3]),
-                        (double)float.Parse(rgStrOrientation[4]),
-                        (double)float.Parse(rgStrOrientation[5]));
+                        float.Parse(rgStrOrientation[3]),
+                        float.Parse(rgStrOrientation[4]),
+                        float.Parse(rgStrOrientation[5]));
                     // The row and column direction cosines are crossed to get the slice normal. It
                     // is normalized so that the dot products below come out in millimetres along
                     // the normal.
@@ -653,13 +652,13 @@ namespace ValdaRix.Applications.SelraBex
                     var rgStrPos1 = img1.DataSet[Keyword.ImagePositionPatient].Value as string[];
 
                     var v0 = new Media3D.Vector3D(
-                        (double)float.Parse(rgStrPos0[0]),
-                        (double)float.Parse(rgStrPos0[1]),
-                        (double)float.Parse(rgStrPos0[2]));
+                        float.Parse(rgStrPos0[0]),
+                        float.Parse(rgStrPos0[1]),
+                        float.Parse(rgStrPos0[2]));
                     var v1 = new Media3D.Vector3D(
-                        (double)float.Parse(rgStrPos1[0]),
-                        (double)float.Parse(rgStrPos1[1]),
-                        (double)float.Parse(rgStrPos1[2]));
+                        float.Parse(rgStrPos1[0]),
+                        float.Parse(rgStrPos1[1]),
+                        float.Parse(rgStrPos1[2]));
 
                     // Each position is projected onto the normal, and the difference is the
                     // centre-to-centre distance between the two slices. For example, positions at

@@ -351,7 +351,7 @@ namespace ValdaRix.Applications.SelraBex
                 {
                     dicomViewer1.Cursor = new Cursor(GetType(), "stack1.cur");
                     DCSDicomImage trigimg = (DCSDicomImage)dicomViewer1.Images[_currindex];
-                    SeriesNode trigseries = (SeriesNode)trigimg.SeriesTag;
+                    SeriesNode trigseries = trigimg.SeriesTag;
                     var endofseriespos = trigseries.SeriesPos + trigseries.ImageCount;
                     int startindex = trigseries.DisplayOffset;
                     // Series images occupy Images from SeriesPos to SeriesPos + ImageCount - 1, so
@@ -406,7 +406,7 @@ namespace ValdaRix.Applications.SelraBex
                 {
                     dicomViewer1.Cursor = new Cursor(GetType(), "stack1.cur");
                     DCSDicomImage trigimg = (DCSDicomImage)dicomViewer1.Images[_currindex];
-                    SeriesNode trigseries = (SeriesNode)trigimg.SeriesTag;
+                    SeriesNode trigseries = trigimg.SeriesTag;
                     var endofseriespos = trigseries.SeriesPos + trigseries.ImageCount;
                     int startindex = trigseries.DisplayOffset;
                     if (_currindex < endofseriespos)
@@ -514,12 +514,12 @@ namespace ValdaRix.Applications.SelraBex
                 o.SeriesTag.SeriesZoom = o.Zoom;
                 // oldZoom is read back from the series only after the series has been given this
                 // image's current zoom, so both branches take the old zoom from SeriesZoom.
-                oldZoom = ((SeriesNode)o.SeriesTag).SeriesZoom;
+                oldZoom = o.SeriesTag.SeriesZoom;
                 o.Scroll = GetScroll(o);
                 o.SeriesTag.SeriesScroll = o.Scroll;
             }
             else
-                oldZoom = ((SeriesNode)o.SeriesTag).SeriesZoom;
+                oldZoom = o.SeriesTag.SeriesZoom;
            // newArea is treated as a fraction of the viewer, so the cell size in pixels is the
            // viewer size times the area's width and height.
            SizeF newSize = new SizeF(dicomViewer1.Width * newArea.Width, dicomViewer1.Height * newArea.Height);
@@ -531,22 +531,21 @@ namespace ValdaRix.Applications.SelraBex
                 {
                     float newZoom = newZoomFunction(oldSize, newSize, oldZoom);
                     o.Zoom = newZoom;
-                    Point newScroll = new Point();
-                    newScroll = o.Scroll;
+                    Point newScroll = o.Scroll;
                     // Scales the existing scroll by the same zoom ratio so the same image point
                     // stays in view, e.g. scroll (10, -20) with zoom 1.0 to 2.0 becomes (20, -40)
                     // before the centring offset is added. oldZoom must not be zero here.
                     newScroll = new Point((int)Math.Round(newScroll.X * newZoom / oldZoom), (int)Math.Round(o.Scroll.Y * newZoom / oldZoom));
-                    newScroll = newScroll + (Size)DeltaScroll(oldSize, newSize, oldZoom, newZoom);
+                    newScroll = newScroll + DeltaScroll(oldSize, newSize, oldZoom, newZoom);
                     o.Scroll = newScroll;
-                    ((SeriesNode)o.SeriesTag).SeriesScroll = newScroll;
-                    ((SeriesNode)o.SeriesTag).SeriesZoom = newZoom;
+                    o.SeriesTag.SeriesScroll = newScroll;
+                    o.SeriesTag.SeriesZoom = newZoom;
                 }
             }
             else
             {
-                o.Scroll = ((SeriesNode)o.SeriesTag).SeriesScroll;
-                o.Zoom = ((SeriesNode)o.SeriesTag).SeriesZoom;
+                o.Scroll = o.SeriesTag.SeriesScroll;
+                o.Zoom = o.SeriesTag.SeriesZoom;
             }
             o.Update();
         }

@@ -276,7 +276,7 @@ namespace ValdaRix.Applications.SelraBex
                             {
                                 // Moving up shrinks by 0.01 per screen pixel, e.g. zoom 1.0 moved
                                 // up 20 pixels becomes 0.8; never below 0.01.
-                                zm -= (float)0.01 * (_previousPointOnScreen.Y - screenPoint.Y);
+                                zm -= 0.01F * (_previousPointOnScreen.Y - screenPoint.Y);
                                 if (zm < 0.01F)
                                 {
                                     zm = 0.01F;
@@ -285,7 +285,7 @@ namespace ValdaRix.Applications.SelraBex
                             else if (_updown == MouseDirection.DOWN)                            
                             {
                                 // Moving down enlarges by 0.01 per pixel, capped at 50.
-                                zm += (float)0.01 * (screenPoint.Y - _previousPointOnScreen.Y);
+                                zm += 0.01F * (screenPoint.Y - _previousPointOnScreen.Y);
                                 if (zm > 50)
                                 {
                                     zm = 50.0F;
@@ -428,7 +428,7 @@ namespace ValdaRix.Applications.SelraBex
                                         sizef.Height = p.Y - area1.Top;
                                         area1.Size = sizef;
                                         _currentLinelabel.Area = area1;
-                                        _currentLinelabel.AddPoint((float)p.X, (float)p.Y);
+                                        _currentLinelabel.AddPoint(p.X, p.Y);
                                     }
                                     catch (Exception Er)
                                     {
@@ -490,7 +490,7 @@ namespace ValdaRix.Applications.SelraBex
                                         double meanpixelvalue = drawlabel.ROIMean(img, true);
                                         // CT values are shown in Hounsfield units; other
                                         // modalities get no unit.
-                                        if (img.DataSet.SOPClass == (string)DicomUIDs.SOPClasses.CT)
+                                        if (img.DataSet.SOPClass == DicomUIDs.SOPClasses.CT)
                                         {
                                                 // The coordinates shown are viewer (screen)
                                                 // positions, not image pixel positions.

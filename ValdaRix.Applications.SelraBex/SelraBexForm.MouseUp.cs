@@ -310,10 +310,10 @@ namespace ValdaRix.Applications.SelraBex
 			// The endpoints are the area's top-left corner and the point offset from it by Width
 			// and Height. A negative width or height keeps the direction in which the line was
 			// drawn.
-			points[0].X = (float)(l.Area.Left);
-			points[0].Y = (float)l.Area.Top;
-			points[1].X = (float)(l.Area.Left + l.Area.Width);
-			points[1].Y = (float)l.Area.Top + l.Height;
+			points[0].X = l.Area.Left;
+			points[0].Y = l.Area.Top;
+			points[1].X = l.Area.Left + l.Area.Width;
+			points[1].Y = l.Area.Top + l.Height;
 			return points;
 		}
 		#endregion
@@ -646,7 +646,6 @@ namespace ValdaRix.Applications.SelraBex
 												// zero denominator, so that pair adds nothing.
 												foreach (DicomLabel dl in Image.LabelTable)
 												{
-													dl.GetType();
 													if (dl.LabelType == LabelType.Line)
 													{
 														DicomLabelCollection selectedLabels = new DicomLabelCollection();

@@ -16,7 +16,6 @@ using System.Threading;
 using ValdaRix.Common.Logger;
 using ValdaRix.Common.AppPaths;
 using Microsoft.Win32;
-using System.Threading;
 
 
 
@@ -45,7 +44,7 @@ namespace ValdaRix.Applications.SelraBex
                     }
                     catch (Exception r)
                     {
-                        DCSLog.LogMessage(ValdaRix.Common.Logger.DCSLog.LogMessageType.Error, "LoadSingleImage", string.Format("LoadSingleImage: {0}: {1}", im.InstancePath, ((Exception)r).ToString()));
+                        DCSLog.LogMessage(ValdaRix.Common.Logger.DCSLog.LogMessageType.Error, "LoadSingleImage", string.Format("LoadSingleImage: {0}: {1}", im.InstancePath, r.ToString()));
                     }                
 
                     // Marked loaded even when the encrypted read threw, so a failing file is not

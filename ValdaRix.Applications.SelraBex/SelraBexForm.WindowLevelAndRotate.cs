@@ -58,7 +58,7 @@ namespace ValdaRix.Applications.SelraBex
         /// </summary>
         private Boolean InsertPresetWindowLevel(DCSDicomImage img, Single level, Single width)
         {
-            bool _bool = false;
+            bool _didUpdate = false;
 
 
             DicomObjects.DicomLabel imagelabel = img.WindowLevelLabel;
@@ -94,8 +94,8 @@ namespace ValdaRix.Applications.SelraBex
             ApplyWindowLevelToSeries(img, imagelabel.Text);
 
             img.Update();
-            _bool = true;
-            return _bool;
+            _didUpdate = true;
+            return _didUpdate;
         }
         /// <summary>
         /// WindowLevelInUse is 1-based, so a value of n reads table entry n - 1. This advances by
@@ -104,7 +104,7 @@ namespace ValdaRix.Applications.SelraBex
         /// </summary>
         private Boolean GetCurrentWindowLevel(DCSDicomImage img)
         {
-            bool _bool = false;
+            bool _didUpdate = false;
             int iLastIndex = img.WindowLevelTable.Count;
             if (img.WindowLevelTable.Count > 0)
             {
@@ -134,11 +134,11 @@ namespace ValdaRix.Applications.SelraBex
                     ApplyWindowLevelToSeries(img, imagelabel.Text);
 
                     img.Update();
-                    _bool = true;
+                    _didUpdate = true;
                 }
 
             }
-            return _bool;
+            return _didUpdate;
         }
         /// <summary>
         /// Advances to the next stored width/level, or returns to the first entry when allowReset
@@ -148,7 +148,7 @@ namespace ValdaRix.Applications.SelraBex
         /// </summary>
         private Boolean GetNextWindowLevel(DCSDicomImage img, Boolean allowReset)
         {
-            bool _bool = false;
+            bool _didUpdate = false;
             int iLastIndex = img.WindowLevelTable.Count;
             // The check is made before the increment, so the index never goes past Count and the
             // read of entry WindowLevelInUse - 1 stays in range.
@@ -192,7 +192,7 @@ namespace ValdaRix.Applications.SelraBex
                 ApplyWindowLevelToSeries(img, imagelabel.Text);
 
                 img.Update();
-                _bool = true;
+                _didUpdate = true;
             }
             else
             {
@@ -238,10 +238,10 @@ namespace ValdaRix.Applications.SelraBex
                     ApplyWindowLevelToSeries(img, imagelabel.Text);
 
                     img.Update();
-                    _bool = true;
+                    _didUpdate = true;
                 }
             }
-            return _bool;
+            return _didUpdate;
         }
         /// <summary>
         /// Presets are looked up first by modality and then by the key name, for example "F5".
@@ -392,7 +392,7 @@ namespace ValdaRix.Applications.SelraBex
                         // ImageReset puts a new object into the collection, so img is read again
                         // below. Otherwise labels and the state index would be written to the old,
                         // discarded image.
-                        dicomViewer1.Images[_currindex] = (DicomImage)(img.ImageReset());
+                        dicomViewer1.Images[_currindex] = img.ImageReset();
                         img.PresentationStateApplied = null;
                         img.PresentationState = null;
 

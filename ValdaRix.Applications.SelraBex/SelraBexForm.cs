@@ -870,14 +870,11 @@ namespace ValdaRix.Applications.SelraBex
         }
 
         /// <summary>
-        /// Returns the value from LoadSingleImage unchanged; 0 is only the initial value before
-        /// that call.
+        /// Returns the value from LoadSingleImage unchanged.
         /// </summary>
         private long LoadAnImage(DCSDicomImage im)
         {
-            long result = 0;
-            result = LoadSingleImage(im);
-            return result;
+            return LoadSingleImage(im);
         }
     }
 }
